@@ -1,0 +1,15 @@
+/// <summary>
+/// Artifact kinds; None is the default value 0.
+/// </summary>
+public enum ArtifactKind
+{
+	None,
+
+	Crown,
+	DeadlyRuby,
+	Ring,
+	Ruby,
+	RubyRing,
+	UltimateRuby,
+	UnlockerRuby,
+}

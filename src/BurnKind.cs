@@ -1,0 +1,8 @@
+/// <summary>
+/// Direct or splash burn.
+/// </summary>
+public enum BurnKind
+{
+    Direct,
+    Splash
+}

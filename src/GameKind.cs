@@ -1,0 +1,10 @@
+/// <summary>
+/// The kind of game session.
+/// </summary>
+public enum GameKind
+{
+	Dev,
+	Campaign,
+	Editor,
+	RandomServerLevel,
+}

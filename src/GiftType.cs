@@ -1,0 +1,12 @@
+/// <summary>
+/// Kinds of gift request.
+/// </summary>
+public enum GiftType
+{
+	LIFE,
+	GIFT,
+	ACCEPT,
+	REJECT,
+	UNLOCK,
+	MESSAGE,
+}

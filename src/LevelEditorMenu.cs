@@ -1,0 +1,13 @@
+/// <summary>
+/// Level editor menu items.
+/// </summary>
+enum LevelEditorMenu
+{
+	Help,
+	Quit,
+	Create,
+	Load,
+	Edit,
+	Play,
+	Publish,
+}

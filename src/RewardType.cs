@@ -1,0 +1,11 @@
+/// <summary>
+/// Kinds of reward.
+/// </summary>
+public enum RewardType
+{
+	RUBIES,
+	GOLD,
+	ITEM,
+	LIFE,
+	STARS,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Size of a shared image.
+/// </summary>
+public enum ShareImageSize
+{
+	Standart,
+	Small,
+}

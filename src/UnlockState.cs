@@ -1,0 +1,9 @@
+/// <summary>
+/// Unlock states.
+/// </summary>
+public enum UnlockState
+{
+	Unlocked,
+	RequirementsNotMet,
+	Locked,
+}

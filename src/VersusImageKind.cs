@@ -1,0 +1,11 @@
+/// <summary>
+/// Versus image sizes.
+/// </summary>
+public enum VersusImageKind
+{
+	Small,
+
+	Big,
+
+	Max,
+}
