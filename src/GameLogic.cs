@@ -626,7 +626,7 @@ public class GameLogic : GameLogicAbstract
 			if (cell.CanFill())
 			{
 				ColorKind? overrideColor = null;
-				if (cell.cellConfig.startColor != ColorKind.None)
+				if (cell.cellConfig.startColor != ColorKind.Random)
 				{
 					overrideColor = cell.cellConfig.startColor;
 				}
@@ -2413,7 +2413,7 @@ public class GameLogic : GameLogicAbstract
 		return lockedFall > 0;
 	}
 
-	public static string GetSpriteCell(CellKind startItem, ColorKind startColor = ColorKind.None)
+	public static string GetSpriteCell(CellKind startItem, ColorKind startColor = ColorKind.Random)
 	{
 		switch (startItem)
 		{
@@ -2436,7 +2436,7 @@ public class GameLogic : GameLogicAbstract
 	/// <summary>
 	/// Coloured kinds join the item and colour names.
 	/// </summary>
-	public static string GetSprite(ItemKind startItem, ColorKind startColor = ColorKind.None)
+	public static string GetSprite(ItemKind startItem, ColorKind startColor = ColorKind.Random)
 	{
 		switch (startItem)
 		{

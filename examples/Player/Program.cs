@@ -1,0 +1,110 @@
+// The start: a console host doing what Unity does for the game. It builds the scenes in code, runs
+// frames, takes the player's commands from stdin and prints the game after each one.
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+public static class Program
+{
+    const float FrameTime = 0.05f;
+
+    public static int Main(string[] args)
+    {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        if (args.Length == 0 || (args[0] != "play" && args[0] != "edit"))
+        {
+            Console.WriteLine("usage: Player play LEVEL.json [--bot] | play --campaign N | edit [LEVEL.json]");
+            return 2;
+        }
+
+        string level = null;
+        int campaignLevel = -1;
+        for (int i = 1; i < args.Length; i++)
+        {
+            if (args[i] == "--bot")
+                GlobalSetup.bot = true;
+            else if (args[i] == "--campaign" && i + 1 < args.Length)
+                campaignLevel = int.Parse(args[++i]);
+            else
+                level = args[i];
+        }
+
+        if (args[0] == "edit")
+            return EditorHost.Run(level);
+
+        if (campaignLevel >= 0)
+            SceneBuilder.StartCampaign(campaignLevel);
+        else if (level != null && File.Exists(level))
+            SceneBuilder.StartDev(level);
+        else
+        {
+            Console.WriteLine("no level: " + level);
+            return 2;
+        }
+        return PlayLoop();
+    }
+
+    /// <summary>Runs frames until the game settles, then prints; commands come one per line.</summary>
+    static int PlayLoop()
+    {
+        Run(1f);
+        Printer.Print();
+        string line;
+        while ((line = Console.ReadLine()) != null && !SceneBuilder.Ended)
+        {
+            string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+                continue;
+            Console.WriteLine("> " + line.Trim());
+            switch (words[0])
+            {
+                case "quit":
+                    return 0;
+                case "tap":
+                    SceneBuilder.Tap(int.Parse(words[1]), int.Parse(words[2]));
+                    Run(1f);
+                    break;
+                case "cast":
+                    The.gameLogic.CastBooster((SpellKind)Enum.Parse(typeof(SpellKind), words[1]));
+                    Run(1f);
+                    break;
+                case "click":
+                    Printer.Click(words[1]);
+                    Run(1f);
+                    break;
+                case "key":
+                    KeyCode[] held = new KeyCode[words.Length - 2];
+                    for (int i = 2; i < words.Length; i++)
+                        held[i - 2] = (KeyCode)Enum.Parse(typeof(KeyCode), words[i]);
+                    Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]), held);
+                    Run(1f);
+                    break;
+                case "wait":
+                    Run(float.Parse(words[1]));
+                    break;
+                default:
+                    Console.WriteLine("commands: tap X Y, cast SPELL, click FIELD, key KEYCODE [HELD...], wait SECONDS, quit");
+                    continue;
+            }
+            Printer.Print();
+        }
+
+        // With no more input a bot game plays on until the level ends.
+        if (GlobalSetup.bot)
+        {
+            for (int i = 0; i < 600 && !SceneBuilder.Ended && !SceneBuilder.LevelOver(); i++)
+                Run(1f);
+            Printer.Print();
+        }
+        return 0;
+    }
+
+    /// <summary>Runs frames for that much game time, or until a scene request ends the run.</summary>
+    public static void Run(float seconds)
+    {
+        for (float t = 0; t < seconds && !SceneBuilder.Ended; t += FrameTime)
+            Engine.Frame(FrameTime);
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+public abstract class BaseColorCandy : CandyObject
+{
+	public ColorKind color;
+
+	public override ColorKind GetColor() { return color; }
+
+	public bool FitColor(ColorKind other) { throw new NotImplementedException(); }
+}

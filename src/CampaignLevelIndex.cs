@@ -1,0 +1,4 @@
+public class CampaignLevelIndex {
+  public Campaign campaign;
+  public int levelIndex;
+}

@@ -1,0 +1,4 @@
+using System.Collections.Generic;
+
+public class DictionaryFixed<TKey, TValue> : Dictionary<TKey, TValue> {
+}

@@ -1,0 +1,4 @@
+public class GiftResponse {
+  public GiftType type;
+  public string data;
+}

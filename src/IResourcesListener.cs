@@ -1,0 +1,4 @@
+public interface IResourcesListener {
+  ResourceType GetResourceType();
+  void UpdateResources();
+}

@@ -1,0 +1,6 @@
+using System;
+
+public static class Integration
+{
+	public static void Init() { throw new NotImplementedException(); }
+}

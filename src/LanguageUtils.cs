@@ -1,0 +1,5 @@
+using System;
+
+public static class LanguageUtils {
+  public static Action UpdateLanguageCallback;
+}

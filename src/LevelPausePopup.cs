@@ -1,0 +1,6 @@
+using System;
+
+public class LevelPausePopup : IngamePopup
+{
+	public static void CloseInstance() { throw new NotImplementedException(); }
+}

@@ -1,0 +1,4 @@
+public class LevelRequirementsNone : LevelRequirements
+{
+	public override bool Fits(Campaign campaign) { return true; }
+}

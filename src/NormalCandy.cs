@@ -1,0 +1,4 @@
+public class NormalCandy : BaseColorCandy
+{
+	public override ItemKind GetKind() { return ItemKind.Normal; }
+}

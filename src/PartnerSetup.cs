@@ -1,0 +1,4 @@
+public static class PartnerSetup
+{
+	public static PartnerConfig currentPartnerConfig = new PartnerConfig();
+}

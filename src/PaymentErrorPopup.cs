@@ -1,0 +1,5 @@
+using System;
+
+public class PaymentErrorPopup : IngamePopup {
+  public static void ShowPopup(Action onClose) { throw new NotImplementedException(); }
+}

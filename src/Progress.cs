@@ -1,0 +1,6 @@
+using System;
+
+public class Progress
+{
+	public static Progress CreateDefaultSave() { throw new NotImplementedException(); }
+}

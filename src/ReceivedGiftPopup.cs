@@ -1,0 +1,6 @@
+using System;
+using System.Collections.Generic;
+
+public class ReceivedGiftPopup : IngamePopup {
+  public static void ShowPopup(GiftResponse gift, List<GiftResponse> currentGifts, Action onClose) { throw new NotImplementedException(); }
+}

@@ -1,0 +1,3 @@
+public abstract class Setup {
+    public abstract bool levelUpdatesEnabled { get; }
+}

@@ -1,0 +1,3 @@
+public abstract class SpellSetupAbstract {
+    public DictionaryFixed<Campaign, DictionaryFixed<SpellKind, int>> AvailableSpells;
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class TutorialCell {
+    public bool isVisible;
+    public bool canMove;
+}

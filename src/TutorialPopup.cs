@@ -1,0 +1,6 @@
+using System;
+
+public class TutorialPopup : IngamePopup
+{
+	public static void ShowPopup(Action onDone) { throw new NotImplementedException(); }
+}

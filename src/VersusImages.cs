@@ -1,0 +1,5 @@
+using System;
+
+public static class VersusImages {
+  public static void SetTexture(UI2DSprite sprite, ref MonsterKind monster, VersusImageKind size = VersusImageKind.Big) { throw new NotImplementedException(); }
+}

@@ -1,0 +1,48 @@
+// Stand-in for the store's billing service (not rebuilt): it lists the ruby packs for sale and
+// every purchase stays unpaid; only a test's own call to MarkPaid changes that.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class BillingProduct
+{
+    public string id;
+    public float price;
+
+    public BillingProduct(string id, float price)
+    {
+        this.id = id;
+        this.price = price;
+    }
+}
+
+public class BillingService
+{
+    readonly BillingProduct[] packs;
+    readonly HashSet<string> paid = new HashSet<string>();
+
+    public BillingService(params BillingProduct[] packs)
+    {
+        this.packs = packs;
+    }
+
+    public BillingProduct[] ListAvailableForSellRubiesPacks()
+    {
+        return packs;
+    }
+
+    /// <summary>Starts a purchase; no payment ever completes here.</summary>
+    public void Purchase(string productId)
+    {
+        Debug.Log("Billing: purchase of " + productId + " started, not paid");
+    }
+
+    public bool IsPaid(string productId)
+    {
+        return paid.Contains(productId);
+    }
+
+    public void MarkPaid(string productId)
+    {
+        paid.Add(productId);
+    }
+}

@@ -1,0 +1,103 @@
+// Stand-in for the Unity engine (UnityEngine): the base of every engine object, with Unity's "fake null" once destroyed.
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine
+{
+	public class Object
+	{
+		string objectName = "";
+		internal bool destroyed;
+
+		public virtual string name
+		{
+			get { return objectName; }
+			set { objectName = value ?? ""; }
+		}
+
+		static bool IsNull(Object o)
+		{
+			return (object)o == null || o.destroyed;
+		}
+
+		// A destroyed object compares equal to null, as in Unity.
+		public static bool operator ==(Object x, Object y)
+		{
+			bool xNull = IsNull(x), yNull = IsNull(y);
+			if (xNull || yNull)
+				return xNull && yNull;
+			return ReferenceEquals(x, y);
+		}
+
+		public static bool operator !=(Object x, Object y)
+		{
+			return !(x == y);
+		}
+
+		public static implicit operator bool(Object o)
+		{
+			return !IsNull(o);
+		}
+
+		public override bool Equals(object other)
+		{
+			return ReferenceEquals(this, other);
+		}
+
+		public override int GetHashCode()
+		{
+			return RuntimeHelpers.GetHashCode(this);
+		}
+
+		public override string ToString()
+		{
+			return name + " (" + GetType().FullName + ")";
+		}
+
+		public static Object Instantiate(Object original)
+		{
+			return Cloner.Instantiate(original, null);
+		}
+
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		{
+			return Cloner.Instantiate(original, t => { t.position = position; t.localRotation = rotation; });
+		}
+
+		/// <summary>During a frame the object goes at the end of that frame, as in Unity; outside a frame at once.</summary>
+		public static void Destroy(Object obj)
+		{
+			Engine.Destroy(obj);
+		}
+
+		/// <summary>Destroys the object once that much game time has passed.</summary>
+		public static void Destroy(Object obj, float t)
+		{
+			Engine.DestroyDelayed(obj, t);
+		}
+
+		/// <summary>Live components of that type (base types included) on active objects, in creation order.</summary>
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			List<Object> found = new List<Object>();
+			foreach (GameObject go in Engine.objects.ToArray())
+			{
+				if (go.destroyed || !go.activeInHierarchy)
+					continue;
+				if (type.IsAssignableFrom(typeof(GameObject)))
+					found.Add(go);
+				foreach (Component c in go.components)
+					if (!c.destroyed && type.IsInstanceOfType(c))
+						found.Add(c);
+			}
+			return found.ToArray();
+		}
+	}
+
+	/// <summary>Marks a private field that Instantiate copies, as Unity's serializer does.</summary>
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute
+	{
+	}
+}

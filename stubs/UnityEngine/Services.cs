@@ -1,0 +1,204 @@
+// Stand-in for the Unity engine (UnityEngine): time, random numbers, screen, keys, saved preferences, resources, application and logging.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	/// <summary>Set by Engine.Frame.</summary>
+	public static class Time
+	{
+		public static float time { get; internal set; }
+		public static float deltaTime { get; internal set; }
+	}
+
+	/// <summary>A seeded xorshift generator.</summary>
+	public static class Random
+	{
+		static int seedValue = Environment.TickCount;
+		static uint state = Mix(seedValue);
+
+		static uint Mix(int seed)
+		{
+			ulong z = (ulong)(uint)seed + 0x9E3779B97F4A7C15UL;
+			z = (z ^ (z >> 30)) * 0xBF58476D1CE4E5B9UL;
+			z = (z ^ (z >> 27)) * 0x94D049BB133111EBUL;
+			uint s = (uint)(z ^ (z >> 31));
+			return s == 0 ? 0x6D2B79F5u : s;
+		}
+
+		static uint Next()
+		{
+			state ^= state << 13;
+			state ^= state >> 17;
+			state ^= state << 5;
+			return state;
+		}
+
+		public static int seed
+		{
+			get { return seedValue; }
+			set
+			{
+				seedValue = value;
+				state = Mix(value);
+			}
+		}
+
+		/// <summary>min inclusive, max exclusive; min when max &lt;= min.</summary>
+		public static int Range(int min, int max)
+		{
+			if (max <= min)
+				return min;
+			return (int)(min + (long)(Next() % (ulong)((long)max - min)));
+		}
+
+		/// <summary>Both ends inclusive.</summary>
+		public static float Range(float min, float max)
+		{
+			return min + (max - min) * value;
+		}
+
+		/// <summary>0 to 1, both inclusive.</summary>
+		public static float value
+		{
+			get { return (float)(Next() / (double)uint.MaxValue); }
+		}
+	}
+
+	/// <summary>Size set by the host (default 1024x768).</summary>
+	public static class Screen
+	{
+		public static int width { get; set; } = 1024;
+		public static int height { get; set; } = 768;
+	}
+
+	/// <summary>Keys the host pressed with Engine.PressKey, for one frame.</summary>
+	public static class Input
+	{
+		public static bool GetKeyDown(KeyCode key)
+		{
+			return Engine.keysDown.Contains(key);
+		}
+
+		public static bool GetKey(KeyCode key)
+		{
+			return Engine.keysHeld.Contains(key);
+		}
+	}
+
+	public enum KeyCode
+	{
+		None = 0,
+		Backspace = 8,
+		Tab = 9,
+		Return = 13,
+		Escape = 27,
+		Space = 32,
+		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		Delete = 127,
+		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+		RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
+		Mouse0 = 323, Mouse1, Mouse2,
+	}
+
+	/// <summary>Kept for the process; Save does nothing.</summary>
+	public static class PlayerPrefs
+	{
+		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+		static T Get<T>(string key, T defaultValue)
+		{
+			object v;
+			return values.TryGetValue(key, out v) && v is T ? (T)v : defaultValue;
+		}
+
+		public static int GetInt(string key) { return Get(key, 0); }
+		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
+		public static void SetInt(string key, int value) { values[key] = value; }
+		public static float GetFloat(string key) { return Get(key, 0f); }
+		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
+		public static void SetFloat(string key, float value) { values[key] = value; }
+		public static string GetString(string key) { return Get(key, ""); }
+		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
+		public static void SetString(string key, string value) { values[key] = value; }
+		public static bool HasKey(string key) { return values.ContainsKey(key); }
+		public static void DeleteKey(string key) { values.Remove(key); }
+		public static void DeleteAll() { values.Clear(); }
+		public static void Save() { }
+	}
+
+	public static class Resources
+	{
+		/// <summary>What the host registered under that path with Engine.RegisterResource, or null.</summary>
+		public static Object Load(string path)
+		{
+			Object o;
+			return Engine.resources.TryGetValue(path, out o) ? o : null;
+		}
+	}
+
+	public static class Application
+	{
+		public static bool isEditor { get { return false; } }
+		public static bool isPlaying { get { return true; } }
+		public static string loadedLevelName { get; internal set; } = "";
+
+		/// <summary>At the end of the current frame, or at once outside a frame: destroys the scene and calls Engine.SceneLoader.</summary>
+		public static void LoadLevel(string name)
+		{
+			Engine.RequestScene(name);
+		}
+
+		/// <summary>Sets Engine.QuitRequested; the host ends.</summary>
+		public static void Quit()
+		{
+			Engine.QuitRequested = true;
+		}
+	}
+
+	/// <summary>One line to Console.Out and to Engine.Log.</summary>
+	public static class Debug
+	{
+		static string Text(object message)
+		{
+			return message == null ? "Null" : message.ToString();
+		}
+
+		public static void Log(object message)
+		{
+			Engine.WriteLine(Text(message));
+		}
+
+		public static void Log(object message, Object context)
+		{
+			Engine.WriteLine(Text(message));
+		}
+
+		public static void LogWarning(object message)
+		{
+			Engine.WriteLine("Warning: " + Text(message));
+		}
+
+		public static void LogError(object message)
+		{
+			Engine.WriteLine("Error: " + Text(message));
+		}
+
+		/// <summary>The exception's type and message, with the place it was thrown.</summary>
+		public static void LogException(Exception exception)
+		{
+			string line = exception.GetType().Name + ": " + exception.Message;
+			string trace = exception.StackTrace;
+			if (!string.IsNullOrEmpty(trace))
+			{
+				string first = trace.Split('\n')[0].Trim();
+				if (first.StartsWith("at "))
+					first = first.Substring(3);
+				line += " (at " + first + ")";
+			}
+			Engine.WriteLine("Error: " + line);
+		}
+	}
+}
