@@ -2,7 +2,7 @@
 using System;
 using UnityEngine;
 
-public static class Printer
+public static partial class Printer
 {
     public static void Print()
     {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-public static class SceneBuilder
+public static partial class SceneBuilder
 {
     /// <summary>Set when a scene this host doesn't build is requested; the run ends there.</summary>
     public static bool Ended;
