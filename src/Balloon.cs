@@ -1,8 +1,19 @@
-using System;
-
 public class Balloon : BaseColorCandy
 {
 	public override ItemKind GetKind() { return ItemKind.Balloon; }
 
-	public static void ActivateCandiesWithColor(ColorKind color) { throw new NotImplementedException(); }
+	/// <summary>
+	/// The air balloon: every visible candy of the colour is hit.
+	/// </summary>
+	public static void ActivateCandiesWithColor(ColorKind color)
+	{
+		foreach (CandyObject candy in The.gameLogic.GetVisibleCandies())
+		{
+			BaseColorCandy colored = candy as BaseColorCandy;
+			if (colored != null && colored.FitColor(color))
+			{
+				colored.Activate(1, BurnKind.Splash);
+			}
+		}
+	}
 }

@@ -1,10 +1,11 @@
-using System;
-
 public abstract class BaseColorCandy : CandyObject
 {
 	public ColorKind color;
 
 	public override ColorKind GetColor() { return color; }
 
-	public bool FitColor(ColorKind other) { throw new NotImplementedException(); }
+	public bool FitColor(ColorKind other)
+	{
+		return color == other;
+	}
 }

@@ -1,4 +1,5 @@
 using System;
+using Boomlagoon.JSON;
 
 public class BonusHistory
 {
@@ -12,5 +13,35 @@ public class BonusHistory
 	{
 		this.lastUsed = lastUsed;
 		this.chainedUse = chainedUse;
+	}
+
+	/// <summary>
+	/// Null for a null source. lastUsed is kept in UTC milliseconds since the Unix epoch; a missing
+	/// key reads as never used.
+	/// </summary>
+	public static BonusHistory DeserializeJson(JsonObject source)
+	{
+		if (source == null)
+			return null;
+
+		BonusHistory history = new BonusHistory();
+		if (source.ContainsKey("lastUsed"))
+			history.lastUsed = Utils.UnixStartTime.AddMilliseconds(source.GetLong("lastUsed"));
+		history.chainedUse = (int)source.GetLong("chainedUse");
+		history.oneTimeAllowed = source.GetBoolean("oneTimeAllowed");
+		return history;
+	}
+
+	public JsonObject SerializeJson()
+	{
+		JsonObject target = new JsonObject();
+		target.Add("_t", "BonusHistory");
+		if (lastUsed != DateTime.MinValue)
+			target.Add("lastUsed", (long)(lastUsed - Utils.UnixStartTime).TotalMilliseconds);
+		if (chainedUse != 0)
+			target.Add("chainedUse", (long)chainedUse);
+		if (oneTimeAllowed)
+			target.Add("oneTimeAllowed", oneTimeAllowed);
+		return target;
 	}
 }

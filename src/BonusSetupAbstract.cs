@@ -1,7 +1,20 @@
-using System;
+using UnityEngine;
 
 public class BonusSetupAbstract
 {
-	public static BonusHistoryHolder GetBonusHistory() { throw new NotImplementedException(); }
-	public static void SetHistoryInPrefs(BonusHistoryHolder holder) { throw new NotImplementedException(); }
+	private const string HistoryKey = "BonusHistory";
+
+	/// <summary>
+	/// The history saved in PlayerPrefs, or an empty one when none is saved.
+	/// </summary>
+	public static BonusHistoryHolder GetBonusHistory()
+	{
+		return BonusHistoryHolder.Deserialize(PlayerPrefs.GetString(HistoryKey)) ?? new BonusHistoryHolder();
+	}
+
+	public static void SetHistoryInPrefs(BonusHistoryHolder holder)
+	{
+		PlayerPrefs.SetString(HistoryKey, holder.Serialize());
+		PlayerPrefs.Save();
+	}
 }

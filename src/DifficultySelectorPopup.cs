@@ -1,5 +1,27 @@
 using System;
+using UnityEngine;
 
-public class DifficultySelectorPopup : IngamePopup {
-  public static bool ShowPopup(LevelConfig level, Action quitAction) { throw new NotImplementedException(); }
+/// <summary>
+/// Offers to play the level; closing it runs quitAction. Without its prefab the level starts at
+/// once and false is returned.
+/// </summary>
+public class DifficultySelectorPopup : ConfirmPopup
+{
+    public static bool ShowPopup(LevelConfig level, Action quitAction)
+    {
+        Action play = () =>
+        {
+            The.nextLevel = level;
+            The.gameKind = GameKind.Campaign;
+            Application.LoadLevel(Scenes.Game.ToString());
+        };
+        if (PrefabLibrary.GetPopup(typeof(DifficultySelectorPopup), false) == null)
+        {
+            play();
+            return false;
+        }
+        GuiBase.DifficultySelectorPopup = (DifficultySelectorPopup)ShowConfirm(typeof(DifficultySelectorPopup),
+            string.Format(Localization.Get("LevelName"), level.IndexTotal) + "\n" + level.GetShortTargetText(), Localization.Get("Play"), play, quitAction);
+        return true;
+    }
 }

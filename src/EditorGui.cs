@@ -263,9 +263,9 @@ public class EditorGui
         scrollPosition = GUILayout.BeginScrollView(scrollPosition);
         GUILayout.BeginVertical();
 
-        StringField("LevelAuthor", ref level.author, save, (x)=> { Utils.LimitLength(x, 40); return x; });
-        StringField("LevelAuthorEmail", ref level.authorEmail, save, (x) => { Utils.LimitLength(x, 50); return x; });
-        StringField("LevelDescription", ref level.description, save, (x) => { Utils.LimitLength(x, 200); return x; });
+        StringField("LevelAuthor", ref level.author, save, (x)=> { return Utils.LimitLength(x, 40); });
+        StringField("LevelAuthorEmail", ref level.authorEmail, save, (x) => { return Utils.LimitLength(x, 50); });
+        StringField("LevelDescription", ref level.description, save, (x) => { return Utils.LimitLength(x, 200); });
 
         IntField("EditorMoveLimit", ref level.MoveLimit, save);
 
@@ -1240,9 +1240,72 @@ public class EditorGui
         }
         return s;
     }
+    /// <summary>
+    /// Set by EditCells as drawn: the cell size and the board's top, for the host's cell clicks.
+    /// </summary>
+    internal static int cellSize, boardTop;
+
     static void EditCells(LevelConfig level, Vector2 rectSize, Func<GameObject, Texture2D> getTexture2D, GamePrefabs prefabs, Action save, int headerSize)
     {
-        
+        // 64 pixels at scale 1, so the 32-pixel row and shift buttons sit half a cell apart.
+        cellSize = (int)(64 * cellScale);
+        boardTop = headerSize;
+        GUI.BeginGroup(new Rect(0, headerSize, rectSize.x, rectSize.y - headerSize));
+        if (currentMode == LevelEditorMode.Palette)
+            DrawPalette(level, getTexture2D, prefabs, cellSize, brushPerRow * cellSize, brushPerRow, rectSize);
+        if (currentMode == LevelEditorMode.Shift)
+            ShiftButtons(save, cellSize);
+
+        int w = currentSection.numberOfColumns, h = currentSection.numberOfRows;
+        Color originalColor = GUI.backgroundColor;
+        for (int y = 0; y < h; y++)
+        {
+            for (int x = 0; x < GetNumberOfColumnsForRow(y); x++)
+            {
+                CellConfig cell = GetCell(x, y);
+                if (cell == null)
+                    continue;
+                Rect rect = new Rect(x * cellSize, y * cellSize, cellSize, cellSize);
+                GUI.backgroundColor = !cell.isAvalable ? (cell.isPassable ? Color.gray : Color.black) : cell.cage ? Color.red : cell.collector ? Color.yellow : cell.cellKind != CellKind.Normal ? Color.blue : originalColor;
+                GUIContent content = new GUIContent(GetEditorTexture(prefabs, getTexture2D, cell.startItem, cell.startColor));
+                switch (currentMode)
+                {
+                    case LevelEditorMode.Palette:
+                        // Only a candy can cover other cells; the Jelly brush carries a CellKind.
+                        if (GUI.Button(rect, content) && (currentBrush != BrushKind.Candy || CheckItem(x, y, currentBrushCandy)))
+                        {
+                            PainCell(x, y, cell, currentBrush, currentBrushCandy, currentBrushColor);
+                            save();
+                        }
+                        break;
+                    case LevelEditorMode.Lives:
+                        // A left click adds a life, other buttons take one away, down to 0.
+                        if (GUI.Button(rect, cell.lives.ToString()))
+                        {
+                            cell.lives = Event.current.button == 0 ? cell.lives + 1 : Mathf.Max(0, cell.lives - 1);
+                            save();
+                        }
+                        break;
+                    case LevelEditorMode.Gates:
+                        // A gate shows on the border cell it leaves from; a corner shows its first.
+                        Gate gate = currentSection.gate.Find(g => { int gx, gy; g.GetShiftedCoords(w, h, out gx, out gy); return Mathf.Clamp(gx, 0, w - 1) == x && Mathf.Clamp(gy, 0, h - 1) == y; });
+                        GUI.Button(rect, gate == null ? content : new GUIContent(gate.section > currentSectionIndex ? prefabs.outputGateEditor : prefabs.inputGateEditor));
+                        break;
+                    case LevelEditorMode.Tutorial:
+                        // The toggles come first, so a click on them is theirs, not the cell's.
+                        TutorialEditor(level, save, originalColor, y, x, cell, x * cellSize, y * cellSize, cellSize);
+                        GUI.Button(rect, content);
+                        break;
+                    default:
+                        GUI.Button(rect, content);
+                        break;
+                }
+                GUI.backgroundColor = originalColor;
+            }
+            if (currentMode == LevelEditorMode.Palette)
+                RowButtons(level, save, GetNumberOfColumnsForRow(y), cellSize, y);
+        }
+        GUI.EndGroup();
     }
     static List<LevelEditorMode> GetAllowedEditorModes()
     {

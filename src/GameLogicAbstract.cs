@@ -5,9 +5,14 @@ public abstract class GameLogicAbstract : MonoBehaviour
 {
 	public LevelConfig DevLevel;
 
-	internal int score;
+	internal pint score;
 	internal int moves;
-	internal int MoveLimit;
+	internal pint MoveLimit;
+	/// <summary>
+	/// Raised by each burned chain and read as the x2count of its score; reset one second after the
+	/// board settles, so only quick moves keep it.
+	/// </summary>
+	internal int scoreMult;
 
 	public abstract void Lose(LostCondition lostCondition, Action afterLoseAction);
 	public abstract bool IsGamePlaying();
@@ -15,6 +20,6 @@ public abstract class GameLogicAbstract : MonoBehaviour
 
 	protected void ResetScoreMult()
 	{
-		throw new NotImplementedException();
+		scoreMult = 0;
 	}
 }

@@ -7,7 +7,6 @@ public class Jelly2 : AbstractJelly {
         // transformToKind is set before the base start runs.
         transformToKind = transformToKind1;
         base.ManualStart(cell1, kind1);
-        The.gameLogic.TotalNoOfJellies++;
     }
 
     public override void OnNeighbourKilled() {

@@ -1,6 +1,8 @@
-using System;
 using UnityEngine;
 
+/// <summary>
+/// A level on the map: completed, active (unlocked, not completed yet) or locked. Level 1 is always unlocked.
+/// </summary>
 public class LevelButtonNewUnity : MonoBehaviour
 {
 	public int levelIndex;
@@ -9,5 +11,23 @@ public class LevelButtonNewUnity : MonoBehaviour
 	public GameObject textureOnCompleted;
 	public GameObject textureOnActive;
 
-	public void SetLevelIndex(int index) { throw new NotImplementedException(); }
+	public void SetLevelIndex(int index)
+	{
+		levelIndex = index;
+		CampaignProgress progress = ProgressLogic.GetCampaignProgress(campaign);
+		bool completed = progress != null && progress.levelScores.ContainsKey(index);
+		textureOnCompleted.SetActive(completed);
+		textureOnActive.SetActive(!completed && index <= (progress == null ? 1 : progress.maxUnlockedLevelIndex));
+	}
+
+	/// <summary>
+	/// An unlocked level opens through the difficulty selector, or the campaign's unlock popup.
+	/// </summary>
+	void OnClick()
+	{
+		if (textureOnCompleted.activeSelf || textureOnActive.activeSelf)
+		{
+			GuiBase.ShowReplayThisLevelPopup(new CampaignLevelIndex { campaign = campaign, levelIndex = levelIndex });
+		}
+	}
 }

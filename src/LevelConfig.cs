@@ -52,12 +52,26 @@ public class LevelConfig : MonoBehaviour {
         return race;
     }
 
+    /// <summary>
+    /// The text keyed "Target" + WinCondition, with {0} the target score and {1} the target items,
+    /// then the limits.
+    /// </summary>
     public string GetShortTargetText() {
-        throw new System.NotImplementedException();
+        List<string> items = new List<string>();
+        foreach (ItemCount item in TargetCandies) {
+            string color = item.Color == ColorKind.Random ? "" : Localization.Get(item.Color.ToString()) + " ";
+            items.Add((item.Count < 0 ? Localization.Get("All") : item.Count.ToString()) + " " + color + Localization.Get(item.ItemKind.ToString()));
+        }
+        string text = string.Format(Localization.Get("Target" + WinCondition), TargetScore, string.Join(", ", items));
+        if (IsMoveLimit)
+            text += " " + string.Format(Localization.Get("InMoves"), MoveLimit);
+        if (IsTimeLimit)
+            text += " " + string.Format(Localization.Get("InSeconds"), TimeLimit);
+        return text;
     }
 
     public string GetLostTargetText(LostCondition lostCondition) {
-        throw new System.NotImplementedException();
+        return string.Format(Localization.Get("LostTarget"), Localization.Get(lostCondition.ToString()), GetShortTargetText());
     }
 
     public void Deserialize(string s) {

@@ -2,5 +2,9 @@ using System;
 
 public class LevelPausePopup : IngamePopup
 {
-	public static void CloseInstance() { throw new NotImplementedException(); }
+    public static void CloseInstance()
+    {
+        foreach (IngamePopup popup in popups.FindAll(p => p is LevelPausePopup))
+            popup.Close();
+    }
 }

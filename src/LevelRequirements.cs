@@ -1,14 +1,20 @@
-using System;
-
+/// <summary>
+/// What a campaign asks besides finishing the campaigns before it; a zero amount or ArtifactKind.None asks nothing.
+/// </summary>
 public abstract class LevelRequirements
 {
-	public virtual bool IsRuby() { return false; }
-	public virtual int GetRuby() { throw new NotImplementedException(); }
-	public virtual bool IsFriends() { return false; }
-	public virtual int GetFriends() { throw new NotImplementedException(); }
-	public virtual bool IsStars() { return false; }
-	public virtual int GetStars() { throw new NotImplementedException(); }
-	public virtual bool IsArtifact() { return false; }
-	public virtual ArtifactKind GetArtifact() { throw new NotImplementedException(); }
+	public int ruby;
+	public int friends;
+	public int stars;
+	public ArtifactKind artifact;
+
+	public bool IsRuby() { return ruby > 0; }
+	public int GetRuby() { return ruby; }
+	public bool IsFriends() { return friends > 0; }
+	public int GetFriends() { return friends; }
+	public bool IsStars() { return stars > 0; }
+	public int GetStars() { return stars; }
+	public bool IsArtifact() { return artifact != ArtifactKind.None; }
+	public ArtifactKind GetArtifact() { return artifact; }
 	public abstract bool Fits(Campaign campaign);
 }

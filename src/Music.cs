@@ -1,6 +1,18 @@
-using System;
+using UnityEngine;
 
 public static class Music
 {
-	public static void Play(MusicTrackKind track, bool loop = true) { throw new NotImplementedException(); }
+	internal static MusicTrackKind track;
+
+	/// <summary>
+	/// Switches to the track; asking for the one already playing changes nothing.
+	/// </summary>
+	public static void Play(MusicTrackKind newTrack, bool loop = true)
+	{
+		if (newTrack != track)
+		{
+			track = newTrack;
+			Debug.Log("Music: " + newTrack + (loop ? " (loop)" : string.Empty));
+		}
+	}
 }

@@ -1,5 +1,9 @@
 using System;
 
-public class PaymentErrorPopup : IngamePopup {
-  public static void ShowPopup(Action onClose) { throw new NotImplementedException(); }
+public class PaymentErrorPopup : ConfirmPopup
+{
+    public static void ShowPopup(Action onClose)
+    {
+        ShowConfirm(typeof(PaymentErrorPopup), Localization.Get("PaymentError"), null, null, onClose);
+    }
 }

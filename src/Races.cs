@@ -1,5 +1,12 @@
 using System;
 
 public static class Races {
-  public static MonsterKind RaceMonster(Race race) { throw new NotImplementedException(); }
+  /// <summary>
+  /// The race's monster from EnumHelper.RaceMonsterKinds; None when the race has none.
+  /// </summary>
+  public static MonsterKind RaceMonster(Race race) {
+    MonsterKind monster;
+    EnumHelper.RaceMonsterKinds.TryGetValue(race, out monster);
+    return monster;
+  }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -30,7 +29,42 @@ public static class ScenesLogic
 		Application.LoadLevel(scene.ToString());
 	}
 
-	public static void LoadMenu() { throw new NotImplementedException(); }
-	public static void LoadNextUnlockedLevel() { throw new NotImplementedException(); }
-	public static void LoadIncompletedLevel() { throw new NotImplementedException(); }
+	public static void LoadMenu()
+	{
+		Application.LoadLevel(Scenes.Menu.ToString());
+	}
+
+	public static void LoadNextUnlockedLevel()
+	{
+		LoadCampaignLevel(ProgressLogic.GetNextLevel(ProgressLogic.GetMaxUnlockedCampaign()));
+	}
+
+	/// <summary>
+	/// Plays the first level of an unlocked campaign still short of three stars, to earn stars.
+	/// </summary>
+	public static void LoadIncompletedLevel()
+	{
+		foreach (CampaignConfig config in CampaignSetup.Campaigns.Values)
+		{
+			if (ProgressLogic.IsCampaignUnlocked(config.Campaign))
+			{
+				foreach (LevelConfig level in config.Levels)
+				{
+					if (ProgressLogic.GetStars(level) < 3)
+					{
+						LoadCampaignLevel(level);
+						return;
+					}
+				}
+			}
+		}
+		LoadNextUnlockedLevel();
+	}
+
+	public static void LoadCampaignLevel(LevelConfig level)
+	{
+		The.gameKind = GameKind.Campaign;
+		The.nextLevel = level;
+		Application.LoadLevel(Scenes.Game.ToString());
+	}
 }

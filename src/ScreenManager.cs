@@ -1,9 +1,38 @@
-using System;
 using UnityEngine;
 
+/// <summary>
+/// Watches the screen size and resizes the GUI and then its listener whenever it changes.
+/// </summary>
 public class ScreenManager : MonoBehaviour
 {
 	public OnScreenSizeChange onScreenSizeChanged;
 
-	public void ResizeScreen() { throw new NotImplementedException(); }
+	private int width;
+	private int height;
+
+	private void Awake()
+	{
+		GuiBase.screenManager = this;
+		width = Screen.width;
+		height = Screen.height;
+	}
+
+	private void Update()
+	{
+		if (Screen.width != width || Screen.height != height)
+		{
+			ResizeScreen();
+		}
+	}
+
+	public void ResizeScreen()
+	{
+		width = Screen.width;
+		height = Screen.height;
+		GuiBase.UpdateResizeKoef();
+		if (onScreenSizeChanged != null)
+		{
+			onScreenSizeChanged();
+		}
+	}
 }

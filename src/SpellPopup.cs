@@ -1,6 +1,19 @@
 using System;
 
-public class SpellPopup : IngamePopup
+/// <summary>
+/// Offers a booster the player owns. With cast, the button casts it; onClose runs on every close.
+/// showCount and showPrice add the owned count and the ruby price to the text.
+/// </summary>
+public class SpellPopup : ConfirmPopup
 {
-	public static void ShowPopup(SpellKind spell, Action onClose, bool a, bool b, bool c) { throw new NotImplementedException(); }
+    public static void ShowPopup(SpellKind spell, Action onClose, bool showCount, bool showPrice, bool cast)
+    {
+        string header = string.Format(Localization.Get("UseSpell"), Localization.Get("Spell" + spell));
+        if (showCount)
+            header += " x" + GlobalLogic.GetBoosterCount(spell);
+        if (showPrice)
+            header += " " + RubySetup.GetBoosterPrice(spell) + " [ruby]";
+        Action use = () => The.gameLogic.CastBooster(spell);
+        ShowConfirm(typeof(SpellPopup), header, Localization.Get("Use"), cast ? use + onClose : null, onClose);
+    }
 }

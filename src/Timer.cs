@@ -1,8 +1,21 @@
-using System;
+using UnityEngine;
 
+/// <summary>
+/// Counts seconds of game time; a default Timer is already ended.
+/// </summary>
 public class Timer
 {
+	private readonly float endTime;
+
 	public Timer() { }
-	public Timer(int seconds) { throw new NotImplementedException(); }
-	public bool IsEnded() { throw new NotImplementedException(); }
+
+	public Timer(int seconds)
+	{
+		endTime = Time.time + seconds;
+	}
+
+	public bool IsEnded()
+	{
+		return Time.time >= endTime;
+	}
 }

@@ -1,6 +1,12 @@
 using System;
 
-public class TutorialPopup : IngamePopup
+/// <summary>
+/// How to play; onDone runs when it closes.
+/// </summary>
+public class TutorialPopup : ConfirmPopup
 {
-	public static void ShowPopup(Action onDone) { throw new NotImplementedException(); }
+    public static void ShowPopup(Action onDone)
+    {
+        ShowConfirm(typeof(TutorialPopup), Localization.Get("TutorialText"), null, null, onDone);
+    }
 }

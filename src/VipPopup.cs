@@ -1,5 +1,13 @@
 using System;
 
-public class VipPopup : IngamePopup {
-  public static void ShowPopup(Action onClose) { throw new NotImplementedException(); }
+/// <summary>
+/// Offers the premium account.
+/// </summary>
+public class VipPopup : ConfirmPopup
+{
+    public static void ShowPopup(Action onClose)
+    {
+        Action buy = () => Payments.Purchase(PurchaseKind.premium_account);
+        ShowConfirm(typeof(VipPopup), Localization.Get("VipOffer"), Localization.Get("BuyVip"), buy + onClose, onClose);
+    }
 }

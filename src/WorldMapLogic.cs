@@ -1,9 +1,22 @@
-using System;
 using UnityEngine;
 
+/// <summary>
+/// The campaign map; its level buttons show the save's progress.
+/// </summary>
 public class WorldMapLogic : MonoBehaviour
 {
+	static WorldMapLogic instance;
+
 	public CampaignsMap CampaignsMap = new CampaignsMap();
 
-	public static WorldMapLogic GetInstance() { throw new NotImplementedException(); }
+	void Awake()
+	{
+		instance = this;
+		Saves.CheckProgress();
+	}
+
+	public static WorldMapLogic GetInstance()
+	{
+		return instance;
+	}
 }

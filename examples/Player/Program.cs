@@ -19,6 +19,7 @@ public static class Program
             return 2;
         }
 
+        args = SceneBuilder.LaunchOptions(args);
         string level = null;
         int campaignLevel = -1;
         for (int i = 1; i < args.Length; i++)
@@ -43,6 +44,7 @@ public static class Program
             Console.WriteLine("no level: " + level);
             return 2;
         }
+        SceneBuilder.Launch();
         return PlayLoop();
     }
 

@@ -17,13 +17,15 @@ public class BillingProduct
 
 public class BillingService
 {
-    readonly BillingProduct[] packs;
-    readonly HashSet<string> paid = new HashSet<string>();
-
-    public BillingService(params BillingProduct[] packs)
+    readonly BillingProduct[] packs =
     {
-        this.packs = packs;
-    }
+        new BillingProduct("purchase_25_rubies", 0.99f),
+        new BillingProduct("purchase_100_rubies", 3.99f),
+        new BillingProduct("purchase_250_rubies", 8.99f),
+        new BillingProduct("purchase_750_rubies", 24.99f),
+        new BillingProduct("purchase_2000_rubies", 59.99f),
+    };
+    readonly HashSet<string> paid = new HashSet<string>();
 
     public BillingProduct[] ListAvailableForSellRubiesPacks()
     {

@@ -18,6 +18,12 @@ public static class Auth
     {
         return false;
     }
+
+    /// <summary>A sign-in attempt, which always fails here.</summary>
+    public static void Login(string provider)
+    {
+        Debug.Log("Auth: sign-in with " + provider + " failed, no account service");
+    }
 }
 
 public static class Friends
@@ -35,5 +41,10 @@ public static class Friends
     public static void InviteFriends()
     {
         Debug.Log("Friends: no friends service, invite not sent");
+    }
+
+    public static void SendLife(string friend)
+    {
+        Debug.Log("Friends: no friends service, life for " + friend + " not sent");
     }
 }

@@ -518,7 +518,7 @@ namespace UnityEngine
 		static void LoadScene(string name)
 		{
 			foreach (GameObject go in objects.ToArray())
-				if (!go.destroyed && go.transform.parentValue == null)
+				if (!go.destroyed && !go.keptOnLoad && go.transform.parentValue == null)
 					DestroyNow(go);
 			objects.RemoveAll(o => o.destroyed);
 			behaviours.RemoveAll(b => b.destroyed);

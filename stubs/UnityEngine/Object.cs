@@ -9,6 +9,7 @@ namespace UnityEngine
 	{
 		string objectName = "";
 		internal bool destroyed;
+		internal bool keptOnLoad;
 
 		public virtual string name
 		{
@@ -63,6 +64,13 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Cloner.Instantiate(original, t => { t.position = position; t.localRotation = rotation; });
+		}
+
+		/// <summary>The root object (or a component's) then outlives scene loads, not Engine.Reset, as assets do.</summary>
+		public static void DontDestroyOnLoad(Object target)
+		{
+			Component c = target as Component;
+			(c != null ? c.gameObject : (GameObject)target).keptOnLoad = true;
 		}
 
 		/// <summary>During a frame the object goes at the end of that frame, as in Unity; outside a frame at once.</summary>

@@ -1,0 +1,55 @@
+// The start's launch: what the game does once it has started — the registration, daily and premium
+// bonuses, and the referrer reported to the lobby server. `--lobby URL` points the game at a lobby
+// server, never at the host the code names; `--lobby local`, or a referrer with no --lobby, runs the
+// lobby stand-in on this machine.
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+public static partial class SceneBuilder
+{
+    static string referrer;
+    static LobbyServer lobby;
+
+    /// <summary>Takes --lobby URL|local and --referrer UID out of the start's args.</summary>
+    public static string[] LaunchOptions(string[] args)
+    {
+        List<string> rest = new List<string>();
+        string lobbyUrl = null;
+        referrer = null;
+        for (int i = 0; i < args.Length; i++)
+        {
+            if (args[i] == "--lobby" && i + 1 < args.Length)
+                lobbyUrl = args[++i];
+            else if (args[i] == "--referrer" && i + 1 < args.Length)
+                referrer = args[++i];
+            else
+                rest.Add(args[i]);
+        }
+        if (lobbyUrl == "local" || (lobbyUrl == null && referrer != null))
+        {
+            lobby = new LobbyServer();
+            lobbyUrl = lobby.Start(0);
+        }
+        if (lobbyUrl != null)
+            ServerSetup.LobbyServerAddress = lobbyUrl;
+        return rest.ToArray();
+    }
+
+    /// <summary>Grants the bonuses that are due, prints them and reports the referrer.</summary>
+    public static void Launch()
+    {
+        BonusSetup.GrantRegistrationBonusIfAvailable();
+        BonusSetup.GrantChainedBonusIfAvailable();
+        if (Wealth.IsPremiumAccount())
+            foreach (BonusResponse bonus in BonusSetup.ProcessAndGetPremiumBonuses())
+                Console.WriteLine("Premium bonus " + bonus.bonusId + ": " + bonus.rewards[0].amount + " " + bonus.rewards[0].type);
+        Console.WriteLine("Rubies: " + Wealth.Get(WealthType.RUBIES));
+        if (referrer == null)
+            return;
+        ReferralRequest.ReportRefererRequest(referrer);
+        // The stand-in prints the report when it comes: wait for it, so the output keeps its order.
+        for (int i = 0; lobby != null && lobby.Received.IsEmpty && i < 100; i++)
+            Thread.Sleep(50);
+    }
+}
