@@ -109,6 +109,29 @@ public class CampaignTests
     }
 
     [Fact]
+    public void TheUnlockPopupsStarsButtonPlaysTheFirstLevelShortOfThreeStars()
+    {
+        PlayerPrefs.DeleteAll();
+        First.levelRequirements = new LevelRequirementsAll { stars = 5 };
+        try
+        {
+            SceneBuilder.StartWorldMap();
+            // Level 1 sets no score targets: completing it gives its three stars.
+            ProgressLogic.SetLevelCompleted(Campaign.FirstCampaign, 1, 0);
+            Engine.Frame();
+            MapButton(1).SendMessage("OnClick");
+            Printer.Click("StarsButton");
+            Assert.Equal("Game", Application.loadedLevelName);
+            Assert.Equal(2, The.level.Index);
+            NoErrors();
+        }
+        finally
+        {
+            First.levelRequirements = new LevelRequirementsNone();
+        }
+    }
+
+    [Fact]
     public void LivesComeBackOneADelayUpToMaxLives()
     {
         PlayerPrefs.DeleteAll();

@@ -7,12 +7,13 @@ using Xunit;
 public class EditorTests {
     List<GuiControl> pass;
 
-    /// <summary>A new 9×9 level in the editor, in that mode.</summary>
+    /// <summary>A new 9×9 level in the editor, in that mode, with no saves counted yet.</summary>
     void Open(string mode) {
         PlayerPrefs.DeleteAll();
         EditorHost.Open(null);
         pass = EditorHost.Pass();
         Do("click " + Localization.Get("Editor" + mode));
+        EditorHost.Saves = 0; // a first Options pass saves the win condition it picks
     }
 
     void Do(string command) {
