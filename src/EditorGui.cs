@@ -1267,7 +1267,9 @@ public class EditorGui
                     continue;
                 Rect rect = new Rect(x * cellSize, y * cellSize, cellSize, cellSize);
                 GUI.backgroundColor = !cell.isAvalable ? (cell.isPassable ? Color.gray : Color.black) : cell.cage ? Color.red : cell.collector ? Color.yellow : cell.cellKind != CellKind.Normal ? Color.blue : originalColor;
-                GUIContent content = new GUIContent(GetEditorTexture(prefabs, getTexture2D, cell.startItem, cell.startColor));
+                // Without a picture (a random colour, no item) the cell shows its item's name.
+                Texture2D texture = GetEditorTexture(prefabs, getTexture2D, cell.startItem, cell.startColor);
+                GUIContent content = texture == null ? new GUIContent(Localization.Get(cell.startItem.ToString())) : new GUIContent(texture);
                 switch (currentMode)
                 {
                     case LevelEditorMode.Palette:

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -19,6 +20,11 @@ public class CampaignTests
     static void NoErrors()
     {
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Error:"));
+    }
+
+    static string LevelFile()
+    {
+        return System.IO.Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "levels"))[0];
     }
 
     static CampaignConfig First
@@ -68,8 +74,7 @@ public class CampaignTests
             Engine.Frame();
             Assert.Equal("WorldMap", Application.loadedLevelName);
             Assert.True(MapButton(1).textureOnCompleted.activeSelf);
-            if (First.Levels.Count > 1)
-                Assert.True(MapButton(2).textureOnActive.activeSelf);
+            Assert.True(MapButton(2).textureOnActive.activeSelf);
 
             WinLevelOne();
             NoErrors();
@@ -109,25 +114,28 @@ public class CampaignTests
     }
 
     [Fact]
-    public void TheUnlockPopupsStarsButtonPlaysTheFirstLevelShortOfThreeStars()
+    public void TheUnlockPopupsStarsButtonPlaysTheFirstUnlockedLevelShortOfThreeStars()
     {
         PlayerPrefs.DeleteAll();
-        First.levelRequirements = new LevelRequirementsAll { stars = 5 };
+        CampaignSetup.Campaigns[Campaign.Update] = new CampaignConfig { Campaign = Campaign.Update, Requirements = new List<Campaign>(),
+            Levels = new List<LevelConfig>(), levelRequirements = new LevelRequirementsAll { stars = 5 } };
         try
         {
             SceneBuilder.StartWorldMap();
             // Level 1 sets no score targets: completing it gives its three stars.
             ProgressLogic.SetLevelCompleted(Campaign.FirstCampaign, 1, 0);
-            Engine.Frame();
-            MapButton(1).SendMessage("OnClick");
+            LevelConfig locked = SceneBuilder.ReadLevel(LevelFile());
+            locked.Campaign = Campaign.Update;
+            GuiBase.ShowDifficultySelectorOrLoadLevel(locked);
             Printer.Click("StarsButton");
             Assert.Equal("Game", Application.loadedLevelName);
+            Assert.Equal(Campaign.FirstCampaign, The.level.Campaign);
             Assert.Equal(2, The.level.Index);
             NoErrors();
         }
         finally
         {
-            First.levelRequirements = new LevelRequirementsNone();
+            CampaignSetup.Campaigns.Remove(Campaign.Update);
         }
     }
 
@@ -213,7 +221,7 @@ public class CampaignTests
         GlobalLogic.UpdateTimesFailed();
         // FirstCampaign: every 3 failures add 0.1 of the limit.
         Assert.Equal(new[] { 22, 0 }, new[] { GlobalLogic.GetLimitUsingDynamicDifficulty(level, 20), GlobalLogic.GetLimitUsingDynamicDifficulty(level, 0) });
-        LevelConfig dev = SceneBuilder.ReadLevel(System.IO.Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "levels"))[0]);
+        LevelConfig dev = SceneBuilder.ReadLevel(LevelFile());
         dev.Campaign = Campaign.None;
         Assert.Equal(20, GlobalLogic.GetLimitUsingDynamicDifficulty(dev, 20));
 

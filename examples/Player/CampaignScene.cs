@@ -8,7 +8,14 @@ public static partial class SceneBuilder
     /// <summary>Plays campaign level N (from 1) through GameKind.Campaign.</summary>
     public static void StartCampaign(int levelIndex)
     {
-        ScenesLogic.LoadCampaignLevel(LoadCampaign().GetLevelByIndex(levelIndex, false));
+        LevelConfig level = LoadCampaign().GetLevelByIndex(levelIndex, false);
+        if (level != null)
+            ScenesLogic.LoadCampaignLevel(level);
+        else
+        {
+            Ended = true;
+            Console.WriteLine("The campaign has no level " + levelIndex);
+        }
     }
 
     /// <summary>Shows the WorldMap scene of the campaign.</summary>

@@ -45,7 +45,14 @@ public static class EditorHost
     public static List<GuiControl> Pass()
     {
         Engine.BeginGuiPass();
-        EditorGui.DrawEditor(Level, rectSize, Placeholder, Prefabs, () => Saves++, 0, GUI.skin);
+        try
+        {
+            EditorGui.DrawEditor(Level, rectSize, Placeholder, Prefabs, () => Saves++, 0, GUI.skin);
+        }
+        catch (Exception e)
+        {
+            Debug.LogError(e); // as Unity logs an OnGUI exception and goes on
+        }
         return Engine.EndGuiPass();
     }
 
