@@ -1860,7 +1860,7 @@ public class GameLogic : GameLogicAbstract
 
 		SoundUtils.PlaySound(SoundFxManager.instance.GameFailed);
 
-		LiveLostPopup.ShowPopup(lostCondition, afterLoseAction);
+		LiveLostPopup.ShowPopup(lostCondition, () => LoseLevelPopup.ShowPopup(lostCondition, afterLoseAction));
 	}
 
 	public bool IsReady()

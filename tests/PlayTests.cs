@@ -120,7 +120,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void OutOfMovesLosesALifeAndReplays()
+    public void OutOfMovesLosesALifeThenLoseLevelPopupReplays()
     {
         GameLogic logic = Start(Level(WinCondition.DestroyAllJelly, 1,
             "R R G",
@@ -139,6 +139,9 @@ public class PlayTests
         Assert.Equal(RubySetup.MaxLives - 1, Wealth.Get(WealthType.LIVES));
 
         Run(3);
+        Assert.IsType<LoseLevelPopup>(IngamePopup.popups.Single());
+        Printer.Click("CrossToMapButton");
+        Run(0.1f);
         Assert.NotSame(logic, The.gameLogic);
         Assert.Equal(0, The.gameLogic.moves);
         Assert.Empty(Errors());
