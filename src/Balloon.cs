@@ -1,6 +1,12 @@
-public class Balloon : BaseColorCandy
+/// <summary>
+/// A balloon floats: it stays where it is until hits break it.
+/// </summary>
+public class Balloon : Blocker
 {
-	public override ItemKind GetKind() { return ItemKind.Balloon; }
+	protected override bool CanMove()
+	{
+		return false;
+	}
 
 	/// <summary>
 	/// The air balloon: every visible candy of the colour is hit.

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The button of one spell: it casts the spell and shows the count, the armed state and the refill
-/// progress. The static calls reach every live button of a spell.
+/// The button of one spell: it casts the spell, or takes back its armed touch, and shows the count,
+/// the armed state and the refill progress. The static calls reach every live button of a spell.
 /// </summary>
 public class BoosterButton : MonoBehaviour
 {
@@ -18,7 +18,17 @@ public class BoosterButton : MonoBehaviour
 	private void Awake()
 	{
 		buttons.Add(this);
-		EventDelegate.Set(button.onClick, () => The.gameLogic.CastBooster(spell));
+		EventDelegate.Set(button.onClick, () =>
+		{
+			if (armed)
+			{
+				The.gameLogic.UnCastBooster();
+			}
+			else
+			{
+				The.gameLogic.CastBooster(spell);
+			}
+		});
 	}
 
 	private void OnDestroy()

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -11,15 +12,25 @@ public abstract class CandyObject : MonoBehaviour
 	/// Cells per second.
 	/// </summary>
 	public float speed = 8;
+	public ItemKind kind;
 
 	internal bool Ready = true;
 	internal bool hinted;
 	private bool burned;
 	private Action onArrived;
+	/// <summary>
+	/// The cage over the candy: it can't move or join a chain until a hit breaks the cage.
+	/// </summary>
+	internal GameObject cage;
+
+	/// <summary>
+	/// Kinds ScoresSetup doesn't list (it logs them as unknown): they score nothing.
+	/// </summary>
+	private static readonly ItemKind[] unscored = { ItemKind.Obstacle, ItemKind.StaticObstacle, ItemKind.Lock, ItemKind.Key, ItemKind.Animal, ItemKind.LaserLeft, ItemKind.LaserUp, ItemKind.LaserRight, ItemKind.LaserDown };
 
 	public Cell Cell { get; protected set; }
 
-	public abstract ItemKind GetKind();
+	public ItemKind GetKind() { return kind; }
 	public virtual ColorKind GetColor() { return ColorKind.Random; }
 
 	/// <summary>
@@ -43,9 +54,14 @@ public abstract class CandyObject : MonoBehaviour
 		return !Ready;
 	}
 
+	protected virtual bool CanMove()
+	{
+		return cage == null;
+	}
+
 	public virtual bool CanFallDown()
 	{
-		return !burned && Cell != null && Cell.down != null && Cell.down.candy == null;
+		return !burned && Cell != null && CanMove() && Cell.down != null && Cell.down.candy == null;
 	}
 
 	public virtual bool CanFallDiagonal()
@@ -93,7 +109,7 @@ public abstract class CandyObject : MonoBehaviour
 	/// </summary>
 	private Cell GetDiagonalCell()
 	{
-		for (int dx = -1; dx <= 1 && !burned && Cell != null; dx += 2)
+		for (int dx = -1; dx <= 1 && !burned && Cell != null && CanMove(); dx += 2)
 		{
 			Cell target = The.gameLogic.GetCell(Cell.column + dx, Cell.row + 1);
 			if (target != null && target.cellConfig.isAvalable && target.candy == null && !target.IsFed())
@@ -106,13 +122,58 @@ public abstract class CandyObject : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Hooks for kinds that react to the move, the water, other kills or their cage; plain candies don't.
+	/// Whether it goes where it rests: asked after each move and by a resting candy every frame.
 	/// </summary>
 	public virtual void CheckBurn() { }
+
+	/// <summary>
+	/// Hooks for kinds that react to the move, the water or other kills; no kind does.
+	/// </summary>
 	public virtual void AfterMove() { }
 	public virtual void OnWaterFlood() { }
 	public virtual void OnSomeCandyKilled() { }
-	public virtual void RemoveCage() { }
+
+	public void RemoveCage()
+	{
+		if (cage != null)
+		{
+			Destroy(cage);
+			cage = null;
+			SoundUtils.PlaySound(SoundFxManager.instance.destroyOfCage);
+		}
+	}
+
+	/// <summary>
+	/// The start cell's settings: its cage.
+	/// </summary>
+	internal virtual void Init(CellConfig config)
+	{
+		if (config.cage)
+		{
+			cage = NGUITools.AddChild(gameObject, GamePrefabs.instance.cage);
+		}
+	}
+
+	internal virtual bool CanJoinChain()
+	{
+		return false;
+	}
+
+	/// <summary>
+	/// Whether a burn next to it hits it (through GameLogic.ScheduleActivation): a caged candy's cage breaks.
+	/// </summary>
+	internal virtual bool IsHitByNeighbours()
+	{
+		return cage != null;
+	}
+
+	/// <summary>
+	/// The cells it covers, its own first.
+	/// </summary>
+	internal virtual List<Cell> GetCells()
+	{
+		return new List<Cell> { Cell };
+	}
 
 	public virtual bool ReplaceOnShuffle()
 	{
@@ -133,7 +194,7 @@ public abstract class CandyObject : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The hint: the candy pulses the given number of times until stopped.
+	/// The hint: the candy pulses the given number of times until stopped (its other coroutines run on).
 	/// </summary>
 	public virtual void AnimateIn(int times)
 	{
@@ -143,7 +204,7 @@ public abstract class CandyObject : MonoBehaviour
 
 	private IEnumerator Pulse(int times)
 	{
-		for (int i = 0; i < times * 2; i++)
+		for (int i = 0; i < times * 2 && hinted; i++)
 		{
 			transform.localScale = Vector3.one * (i % 2 == 0 ? 1.2f : 1f);
 			yield return new WaitForSeconds(0.25f);
@@ -153,22 +214,32 @@ public abstract class CandyObject : MonoBehaviour
 	public virtual void StopAnimating()
 	{
 		hinted = false;
-		StopAllCoroutines();
 		transform.localScale = Vector3.one;
 	}
 
-	public virtual void ClearCell()
+	public void ClearCell()
 	{
-		if (Cell != null && Cell.candy == this)
+		foreach (Cell cell in Cell == null ? new List<Cell>() : GetCells())
 		{
-			Cell.candy = null;
+			if (cell.candy == this)
+			{
+				cell.candy = null;
+			}
 		}
 
 		Cell = null;
 	}
 
+	/// <summary>
+	/// The board no longer shows it, so ShowTargetItems counts it back.
+	/// </summary>
 	public virtual void KillSilent(bool destroy)
 	{
+		if (!burned && Cell != null)
+		{
+			The.gameLogic.CheckShowTargetItemOnDestroy(this);
+		}
+
 		burned = true;
 		ClearCell();
 		if (destroy)
@@ -180,7 +251,10 @@ public abstract class CandyObject : MonoBehaviour
 	public virtual void SetCellRaw(Cell cell)
 	{
 		Cell = cell;
-		cell.candy = this;
+		foreach (Cell covered in GetCells())
+		{
+			covered.candy = this;
+		}
 	}
 
 	/// <summary>
@@ -214,6 +288,11 @@ public abstract class CandyObject : MonoBehaviour
 			onArrived = null;
 			arrived();
 		}
+
+		if (Ready)
+		{
+			CheckBurn();
+		}
 	}
 
 	/// <summary>
@@ -222,22 +301,62 @@ public abstract class CandyObject : MonoBehaviour
 	public virtual int GetObjectEstimatedScore()
 	{
 		int content = Cell != null && Cell.content != null ? Cell.content.GetEstimatedScore() : 0;
-		return ScoresSetup.GetScore(GetKind(), BurnKind.Direct, 1, 0, 0) + content;
+		return GetScore(BurnKind.Direct, 1, 0, 0) + content;
+	}
+
+	internal int GetScore(BurnKind burnKind, int totalBurned, int index, int mult)
+	{
+		return Array.IndexOf(unscored, kind) < 0 ? ScoresSetup.GetScore(kind, burnKind, totalBurned, index, mult) : 0;
 	}
 
 	/// <summary>
-	/// A hit: a plain candy dies of one. Kinds with more lives override it.
+	/// A hit (a booster, a blast, a beam, or a burn next to it): it breaks the cage, else burns the candy.
 	/// </summary>
 	public virtual bool Activate(int power, BurnKind burnKind)
 	{
-		return Kill(ScoresSetup.GetScore(GetKind(), burnKind, 1, 0, The.gameLogic.scoreMult));
+		if (cage != null)
+		{
+			RemoveCage();
+			return true;
+		}
+
+		return Kill(GetScore(burnKind, 1, 0, The.gameLogic.scoreMult));
 	}
 
 	/// <summary>
-	/// Scores, tells the game and the neighbours, clears the cell's content and is destroyed; it
-	/// holds its cell, locked, until then. False when already burned.
+	/// A burn: the candy goes, its cells' content is cleared, and the burn hits the cells next to them.
 	/// </summary>
 	internal virtual bool Kill(int score)
+	{
+		List<Cell> cells = GetCells();
+		if (!Remove(score))
+		{
+			return false;
+		}
+
+		SoundUtils.PlaySound(GetSound());
+		foreach (Cell cell in cells)
+		{
+			cell.ClearContent();
+			The.gameLogic.OnNeighbourKilled4(cell.column, cell.row);
+			foreach (GameLogic.XY d in GameLogic.Neighbours4)
+			{
+				Cell next = The.gameLogic.GetCell(cell.column + d.x, cell.row + d.y);
+				if (next != null && next.candy != null && next.candy.IsHitByNeighbours())
+				{
+					The.gameLogic.ScheduleActivation(next.candy);
+				}
+			}
+		}
+
+		return true;
+	}
+
+	/// <summary>
+	/// Scores, counts toward the targets and is destroyed; it holds its cells, locked, until then.
+	/// False when already gone.
+	/// </summary>
+	internal bool Remove(int score)
 	{
 		if (burned)
 		{
@@ -245,14 +364,59 @@ public abstract class CandyObject : MonoBehaviour
 		}
 
 		burned = true;
-		Cell cell = Cell;
+		foreach (Cell cell in GetCells())
+		{
+			The.gameLogic.AddToBurned(cell);
+		}
+
 		The.gameLogic.AddScoreNoMult(score, gameObject, GetColor());
-		The.gameLogic.AddToBurned(cell);
-		The.gameLogic.OnNeighbourKilled4(cell.column, cell.row);
 		The.gameLogic.OnDestroyCandy(this);
 		Destroy(gameObject);
-		cell.ClearContent();
 		return true;
+	}
+
+	/// <summary>
+	/// The clip of its kind's end; none for kinds SoundFxManager has none for.
+	/// </summary>
+	internal AudioClip GetSound()
+	{
+		SoundFxManager s = SoundFxManager.instance;
+		switch (kind)
+		{
+		case ItemKind.Quad:
+			return s.destroyOfQuadCandy;
+		case ItemKind.Balloon:
+			return s.destroyOfBalloon;
+		case ItemKind.Creme:
+			return s.destroyOfCremeCandy;
+		case ItemKind.CremeDouble:
+			return s.cremeDouble;
+		case ItemKind.Gold1Creme:
+			return s.collectedGold1;
+		case ItemKind.Gold2Creme:
+			return s.collectedGold2;
+		case ItemKind.Gold3Creme:
+			return s.collectedGold3;
+		case ItemKind.Gold1CremeDouble:
+			return s.gold1CremeDouble;
+		case ItemKind.Gold2CremeDouble:
+			return s.gold2CremeDouble;
+		case ItemKind.Gold3CremeDouble:
+			return s.gold3CremeDouble;
+		case ItemKind.Toy:
+			return s.collectedToy;
+		case ItemKind.Animal:
+			return s.collectedAnimal;
+		case ItemKind.Key:
+			return s.collectedKey;
+		case ItemKind.LaserLeft:
+		case ItemKind.LaserUp:
+		case ItemKind.LaserRight:
+		case ItemKind.LaserDown:
+			return s.collectedLaser;
+		}
+
+		return null;
 	}
 
 	private void OnDestroy()

@@ -105,7 +105,7 @@ public class Cell
 
 	/// <summary>
 	/// A new candy of the kind: in place, or from row spawnRow falling to this cell. Coloured kinds
-	/// without a colour get a random one.
+	/// without a colour get a random one; a start cell's config gives it its cage and lives.
 	/// </summary>
 	public void FillCandy(int? spawnRow, ItemKind kind, ColorKind? color, bool initial = false, CellConfig config = null)
 	{
@@ -120,6 +120,11 @@ public class Cell
 		{
 			CandyObject newCandy = go.GetComponent<CandyObject>();
 			newCandy.SetCell(this, null, false, true);
+			if (config != null)
+			{
+				newCandy.Init(config);
+			}
+
 			The.gameLogic.OnCreateCandy(newCandy);
 		}
 	}
@@ -131,7 +136,7 @@ public class Cell
 
 	public bool CanShuffle()
 	{
-		return candy != null && !candy.IsLocked() && !CandyHelper.IsMultiCellCandy(candy.GetKind());
+		return candy != null && !candy.IsLocked() && candy.CanJoinChain() && !CandyHelper.IsMultiCellCandy(candy.GetKind());
 	}
 
 	public void AddNormalCandy()

@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The chain being played: the group of same-coloured normal candies joined through up, down, left
-/// and right neighbours. It burns on release when it holds at least MinLength candies.
+/// The chain being played: the group of same-coloured candies that join chains (uncaged normals and
+/// quads) linked through up, down, left and right neighbours. It burns on release when it covers at
+/// least MinLength cells.
 /// </summary>
 public static class Chain
 {
@@ -14,16 +15,18 @@ public static class Chain
 	public static List<CandyObject> CalculateComponent(CandyObject candy)
 	{
 		List<CandyObject> component = new List<CandyObject> { candy };
-		for (int i = 0; i < component.Count && candy is NormalCandy; i++)
+		for (int i = 0; i < component.Count && candy.CanJoinChain(); i++)
 		{
-			Cell cell = component[i].Cell;
-			foreach (GameLogic.XY d in GameLogic.Neighbours4)
+			foreach (Cell cell in component[i].GetCells())
 			{
-				Cell next = The.gameLogic.GetCell(cell.column + d.x, cell.row + d.y);
-				NormalCandy other = next == null ? null : next.candy as NormalCandy;
-				if (other != null && other.FitColor(candy.GetColor()) && !component.Contains(other))
+				foreach (GameLogic.XY d in GameLogic.Neighbours4)
 				{
-					component.Add(other);
+					Cell next = The.gameLogic.GetCell(cell.column + d.x, cell.row + d.y);
+					CandyObject other = next == null ? null : next.candy;
+					if (other != null && other.CanJoinChain() && other.GetColor() == candy.GetColor() && !component.Contains(other))
+					{
+						component.Add(other);
+					}
 				}
 			}
 		}
@@ -32,25 +35,24 @@ public static class Chain
 	}
 
 	/// <summary>
-	/// depth is the chain's length. Every candy must rest, unburned, on a visible cell.
+	/// depth is the cells the chain covers. Every candy must rest, unburned, on a visible cell.
 	/// </summary>
 	public static bool CanBurnChain(List<CandyObject> candies, CandyObject start, out int depth)
 	{
-		depth = candies.Count;
-		if (depth < MinLength || !candies.Contains(start))
-		{
-			return false;
-		}
-
+		depth = 0;
 		foreach (CandyObject candy in candies)
 		{
 			if (!candy.Ready || candy.IsLocked() || candy.Cell == null || !candy.Cell.IsVisible())
 			{
 				return false;
 			}
+
+			int width, height;
+			CandyHelper.GetCandyDimensions(candy.GetKind(), out width, out height);
+			depth += width * height;
 		}
 
-		return true;
+		return depth >= MinLength && candies.Contains(start);
 	}
 
 	public static bool IsEmpty() { return chain.Count == 0; }

@@ -1275,7 +1275,7 @@ public class GameLogic : GameLogicAbstract
 						if (iGeneratorConfig.ItemKind == itemCount.ItemKind)
 						{
 							if (itemCount.Color == iGeneratorConfig.ColorKind ||
-							    itemCount.Color == iGeneratorConfig.ColorKind)
+							    itemCount.Color == ColorKind.Random)
 							{
 								left += iGeneratorConfig.Count;
 							}

@@ -1,6 +1,9 @@
 public class NormalCandy : BaseColorCandy
 {
-	public override ItemKind GetKind() { return ItemKind.Normal; }
+	internal override bool CanJoinChain()
+	{
+		return cage == null;
+	}
 
 	internal override bool Kill(int score)
 	{

@@ -68,8 +68,14 @@ public static partial class SceneBuilder
     /// <summary>The candy component of each item kind's prefab; the prefabs of kinds missing here are art only.</summary>
     static readonly Dictionary<ItemKind, Type> candyTypes = new Dictionary<ItemKind, Type>
     {
-        { ItemKind.Normal, typeof(NormalCandy) },
-        { ItemKind.Balloon, typeof(Balloon) },
+        { ItemKind.Normal, typeof(NormalCandy) }, { ItemKind.Quad, typeof(Quad) }, { ItemKind.Balloon, typeof(Balloon) },
+        { ItemKind.Obstacle, typeof(Blocker) }, { ItemKind.StaticObstacle, typeof(Blocker) }, { ItemKind.Lock, typeof(Blocker) },
+        { ItemKind.Creme, typeof(Blocker) }, { ItemKind.CremeDouble, typeof(Blocker) }, { ItemKind.Gold1Creme, typeof(Blocker) },
+        { ItemKind.Gold2Creme, typeof(Blocker) }, { ItemKind.Gold3Creme, typeof(Blocker) }, { ItemKind.Gold1CremeDouble, typeof(Blocker) },
+        { ItemKind.Gold2CremeDouble, typeof(Blocker) }, { ItemKind.Gold3CremeDouble, typeof(Blocker) },
+        { ItemKind.Harvest, typeof(Collectible) }, { ItemKind.Toy, typeof(Collectible) }, { ItemKind.Animal, typeof(Collectible) },
+        { ItemKind.Key, typeof(Collectible) }, { ItemKind.Bomb, typeof(Explosive) }, { ItemKind.LaserLeft, typeof(Explosive) },
+        { ItemKind.LaserUp, typeof(Explosive) }, { ItemKind.LaserRight, typeof(Explosive) }, { ItemKind.LaserDown, typeof(Explosive) },
     };
 
     static readonly SpellKind[] boosterSpells = { SpellKind.AirBalloon, SpellKind.CrossRocket, SpellKind.QuadKiller, SpellKind.Shuffle, SpellKind.TimeFreeze, SpellKind.AddMoves, SpellKind.AddTime };
@@ -138,7 +144,7 @@ public static partial class SceneBuilder
         GameObject logicObject = Child(scene, "GameLogic");
         logicObject.AddComponent<ScreenManager>();
         GameLogic logic = logicObject.AddComponent<GameLogic>();
-        logic.waterFlow = logicObject.AddComponent<WaterFlowSprites>();
+        logic.waterFlow = AddWaterFlow(logicObject);
         logic.Prefabs = prefabsObject;
         logic.Board = Child(logicObject, "Board").transform;
         logic.CandiesHolder = Child(logic.Board.gameObject, "Candies").transform;
@@ -179,6 +185,8 @@ public static partial class SceneBuilder
                     continue;
                 Type candy;
                 GameObject prefab = Prefab(kind + "" + color, candyTypes.TryGetValue(kind, out candy) ? new[] { candy } : Type.EmptyTypes);
+                if (prefab.GetComponent<CandyObject>() != null)
+                    prefab.GetComponent<CandyObject>().kind = kind;
                 if (prefab.GetComponent<BaseColorCandy>() != null)
                     prefab.GetComponent<BaseColorCandy>().color = color;
                 prefabs.items.Add(new ItemPrefab { kind = kind, color = color, prefab = prefab });
