@@ -38,18 +38,17 @@ public class Blocker : CandyObject
 		}
 
 		SoundUtils.PlaySound(GetSound());
-		Cell cell = Cell;
 		string name = kind.ToString();
 		if (name.EndsWith("Double"))
 		{
+			Cell cell = Cell;
 			The.gameLogic.AddScoreNoMult(score, gameObject, ColorKind.Random);
 			KillSilent(true);
 			cell.FillCandy(null, (ItemKind)Enum.Parse(typeof(ItemKind), name.Replace("Double", "")), null);
 			return true;
 		}
 
-		Remove(score);
-		cell.ClearContent();
+		Burn(score);
 		return true;
 	}
 }

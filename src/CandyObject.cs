@@ -304,7 +304,7 @@ public abstract class CandyObject : MonoBehaviour
 		return GetScore(BurnKind.Direct, 1, 0, 0) + content;
 	}
 
-	internal int GetScore(BurnKind burnKind, int totalBurned, int index, int mult)
+	protected int GetScore(BurnKind burnKind, int totalBurned, int index, int mult)
 	{
 		return Array.IndexOf(unscored, kind) < 0 ? ScoresSetup.GetScore(kind, burnKind, totalBurned, index, mult) : 0;
 	}
@@ -329,7 +329,7 @@ public abstract class CandyObject : MonoBehaviour
 	internal virtual bool Kill(int score)
 	{
 		List<Cell> cells = GetCells();
-		if (!Remove(score))
+		if (!Burn(score))
 		{
 			return false;
 		}
@@ -337,7 +337,6 @@ public abstract class CandyObject : MonoBehaviour
 		SoundUtils.PlaySound(GetSound());
 		foreach (Cell cell in cells)
 		{
-			cell.ClearContent();
 			The.gameLogic.OnNeighbourKilled4(cell.column, cell.row);
 			foreach (GameLogic.XY d in GameLogic.Neighbours4)
 			{
@@ -353,10 +352,30 @@ public abstract class CandyObject : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The candy goes where it stands: its cells count as burned this step and lose their content.
+	/// </summary>
+	protected bool Burn(int score)
+	{
+		List<Cell> cells = GetCells();
+		if (!Remove(score))
+		{
+			return false;
+		}
+
+		foreach (Cell cell in cells)
+		{
+			The.gameLogic.AddToBurned(cell);
+			cell.ClearContent();
+		}
+
+		return true;
+	}
+
+	/// <summary>
 	/// Scores, counts toward the targets and is destroyed; it holds its cells, locked, until then.
 	/// False when already gone.
 	/// </summary>
-	internal bool Remove(int score)
+	protected bool Remove(int score)
 	{
 		if (burned)
 		{
@@ -364,11 +383,6 @@ public abstract class CandyObject : MonoBehaviour
 		}
 
 		burned = true;
-		foreach (Cell cell in GetCells())
-		{
-			The.gameLogic.AddToBurned(cell);
-		}
-
 		The.gameLogic.AddScoreNoMult(score, gameObject, GetColor());
 		The.gameLogic.OnDestroyCandy(this);
 		Destroy(gameObject);
@@ -378,7 +392,7 @@ public abstract class CandyObject : MonoBehaviour
 	/// <summary>
 	/// The clip of its kind's end; none for kinds SoundFxManager has none for.
 	/// </summary>
-	internal AudioClip GetSound()
+	protected AudioClip GetSound()
 	{
 		SoundFxManager s = SoundFxManager.instance;
 		switch (kind)

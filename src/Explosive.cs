@@ -77,8 +77,7 @@ public class Explosive : BaseColorCandy
 			}
 		}
 
-		Remove(GetScore(BurnKind.Splash, 1, 0, The.gameLogic.scoreMult));
-		cell.ClearContent();
+		Burn(GetScore(BurnKind.Splash, 1, 0, The.gameLogic.scoreMult));
 		foreach (Cell target in targets)
 		{
 			if (target != null && target.candy != null)
