@@ -18,12 +18,12 @@ public abstract class Bonus
 	public abstract void Process(BonusHistoryHolder history);
 
 	/// <summary>
-	/// Bonuses give rubies only.
+	/// Bonuses give rubies only; any other reward type is rejected.
 	/// </summary>
 	protected void Grant(Reward reward)
 	{
 		if (reward.type != RewardType.RUBIES)
-			throw new NotImplementedException();
+			throw new ArgumentOutOfRangeException("reward");
 
 		Debug.Log("Bonus " + bonusId + ": " + reward.amount + " " + reward.type);
 		Wealth.Add(WealthType.RUBIES, reward.amount, TransactionType.BonusIncome);

@@ -131,6 +131,7 @@ public class GuiTests {
         Wealth.Consume(WealthType.LIVES, livesSpent, TransactionType.SpendLife);
         if (missing != null)
             UnityEngine.Object.Destroy(PrefabLibrary.GetPopup(typeof(IngamePopup).Assembly.GetType(missing)).gameObject);
+        Engine.Frame();
         GuiBase.ShowLifeAndVipPopup();
         Assert.StartsWith(expected, Shown());
         Assert.Single(IngamePopup.popups);

@@ -156,6 +156,7 @@ public class ItemTests
 
         foreach (CandyObject candy in new[] { fixedOne, obstacle, Candy(3, 0), Candy(4, 0) })
             candy.Activate(1, BurnKind.Splash);
+        Run(0.05f);
         Assert.Same(fixedOne, Candy(0, 0));
         Assert.True(obstacle == null);
         Assert.Equal(10 + 10 + 500, (int)logic.score);

@@ -197,7 +197,10 @@ public static partial class SceneBuilder
         return prefabs;
     }
 
-    /// <summary>A tap on the cell: the press and the release reach its candy, or its content when it has none.</summary>
+    /// <summary>
+    /// A tap on the cell: the press and the release reach its candy, or its content when it has none, and
+    /// the frame that handles them runs (objects they destroy go at its end, as in Unity).
+    /// </summary>
     public static void Tap(int x, int y)
     {
         Cell cell = The.gameLogic.GetCell(x, y);
@@ -209,6 +212,7 @@ public static partial class SceneBuilder
         }
         target.SendMessage("OnPress", true);
         target.SendMessage("OnPress", false);
+        Engine.Frame();
     }
 
     /// <summary>True once the level is decided: it no longer plays and a popup waits, or its scene is gone.</summary>

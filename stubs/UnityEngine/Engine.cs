@@ -425,15 +425,10 @@ namespace UnityEngine
 		{
 			if ((object)obj == null || obj.destroyed)
 				return;
-			if (inFrame)
-			{
-				foreach (Object o in frameDestroys)
-					if (ReferenceEquals(o, obj))
-						return;
-				frameDestroys.Add(obj);
-				return;
-			}
-			DestroyNow(obj);
+			foreach (Object o in frameDestroys)
+				if (ReferenceEquals(o, obj))
+					return;
+			frameDestroys.Add(obj);
 		}
 
 		internal static void DestroyDelayed(Object obj, float t)

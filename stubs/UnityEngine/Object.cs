@@ -73,7 +73,7 @@ namespace UnityEngine
 			(c != null ? c.gameObject : (GameObject)target).keptOnLoad = true;
 		}
 
-		/// <summary>During a frame the object goes at the end of that frame, as in Unity; outside a frame at once.</summary>
+		/// <summary>The object goes at the end of the current frame (or of the next one, when called between frames), as in Unity.</summary>
 		public static void Destroy(Object obj)
 		{
 			Engine.Destroy(obj);
