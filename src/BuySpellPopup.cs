@@ -19,7 +19,9 @@ public class BuySpellPopup : ConfirmPopup
                     The.gameLogic.CastBooster(spell);
             }
         };
-        ShowConfirm(typeof(BuySpellPopup), string.Format(Localization.Get("BuySpell"), count, Localization.Get("Spell" + spell)),
+        ConfirmPopup popup = ShowConfirm(typeof(BuySpellPopup), string.Format(Localization.Get("BuySpell"), count, Localization.Get("Spell" + spell)),
                     string.Format(Localization.Get("BuyFor"), price), buy + onFinish, onFinish);
+        if (popup != null && GlobalSetup.bot)
+            UIUtils.SetTimeout(popup.Close, 800, "BuySpellPopupAutoClose");
     }
 }

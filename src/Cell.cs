@@ -105,14 +105,15 @@ public class Cell
 
 	/// <summary>
 	/// A new candy of the kind: in place, or from row spawnRow falling to this cell. Coloured kinds
-	/// without a colour get a random one; a start cell's config gives it its cage and lives.
+	/// without a colour get a random one (a harvest one of its art's); a start cell's config gives
+	/// it its cage and lives.
 	/// </summary>
 	public void FillCandy(int? spawnRow, ItemKind kind, ColorKind? color, bool initial = false, CellConfig config = null)
 	{
 		ColorKind c = color ?? ColorKind.Random;
 		if (c == ColorKind.Random && CandyHelper.HasColor(kind))
 		{
-			c = The.gameLogic.GetRandomColor();
+			c = kind == ItemKind.Harvest ? The.gameLogic.GetRandomHarvestColor() : The.gameLogic.GetRandomColor();
 		}
 
 		GameObject go = The.gameLogic.AddChild(GamePrefabs.instance.GetPrefab(kind, c, true), spawnRow == null ? localPosition : GetTargetPosition(column, spawnRow.Value));

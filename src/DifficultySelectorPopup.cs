@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// Offers to play the level; closing it runs quitAction. Without its prefab the level starts at
@@ -9,12 +8,7 @@ public class DifficultySelectorPopup : ConfirmPopup
 {
     public static bool ShowPopup(LevelConfig level, Action quitAction)
     {
-        Action play = () =>
-        {
-            The.nextLevel = level;
-            The.gameKind = GameKind.Campaign;
-            Application.LoadLevel(Scenes.Game.ToString());
-        };
+        Action play = () => ScenesLogic.LoadCampaignLevel(level);
         if (PrefabLibrary.GetPopup(typeof(DifficultySelectorPopup), false) == null)
         {
             play();

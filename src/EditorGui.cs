@@ -1289,7 +1289,7 @@ public class EditorGui
                         }
                         break;
                     case LevelEditorMode.Gates:
-                        // A gate shows on the border cell it leaves from; a corner shows its first.
+                        // A gate shows on the border cell it leaves from; a corner cell shows the first of its gates.
                         Gate gate = currentSection.gate.Find(g => { int gx, gy; g.GetShiftedCoords(w, h, out gx, out gy); return Mathf.Clamp(gx, 0, w - 1) == x && Mathf.Clamp(gy, 0, h - 1) == y; });
                         GUI.Button(rect, gate == null ? content : new GUIContent(gate.section > currentSectionIndex ? prefabs.outputGateEditor : prefabs.inputGateEditor));
                         break;

@@ -11,6 +11,7 @@ public static class GlobalLogic
 	{
 		tempBoosters.Clear();
 	}
+
 	/// <summary>
 	/// Every DynamicDifficultyFailInterval failures of a campaign level raise its limit by DynamicDifficultyBonus times the limit.
 	/// </summary>
@@ -26,6 +27,7 @@ public static class GlobalLogic
 		int interval = (int)config.DynamicDifficultyFailInterval.Get(level.Index);
 		return interval > 0 ? limit + (int)Math.Round(failed / interval * config.DynamicDifficultyBonus.Get(level.Index) * limit) : limit;
 	}
+
 	public static int GetBoosterCount(SpellKind spell)
 	{
 		int owned, temp;
@@ -33,6 +35,7 @@ public static class GlobalLogic
 		tempBoosters.TryGetValue(spell, out temp);
 		return owned + temp;
 	}
+
 	/// <summary>
 	/// F4 hands the game to the bot and back.
 	/// </summary>
@@ -44,6 +47,7 @@ public static class GlobalLogic
 			UnityEngine.Debug.Log("Bot " + GlobalSetup.bot);
 		}
 	}
+
 	/// <summary>
 	/// Rubies for a campaign win, valued at the level index: GoldSetup's every-win reward, plus its first-win one.
 	/// </summary>
@@ -56,10 +60,12 @@ public static class GlobalLogic
 		}
 		Wealth.Add(WealthType.RUBIES, (int)rubies, TransactionType.BonusIncome);
 	}
+
 	public static bool CanCastNow(SpellKind spell)
 	{
 		return The.gameLogic != null && The.gameLogic.gameStarted && GetBoosterCount(spell) > 0;
 	}
+
 	/// <summary>
 	/// Counts a loss of the campaign level being played, in the save.
 	/// </summary>
@@ -75,6 +81,7 @@ public static class GlobalLogic
 		timesFailed[The.level.Index] = failed + 1;
 		Saves.Save();
 	}
+
 	/// <summary>
 	/// A negative count uses up the temporary boosters first.
 	/// </summary>
@@ -88,6 +95,7 @@ public static class GlobalLogic
 		The.progress.boosters[spell] = owned + count + fromTemp;
 		BoosterButton.UpdateAllButtons();
 	}
+
 	public static void AddTempBooster(SpellKind spell, int count)
 	{
 		int temp;

@@ -10,10 +10,6 @@ public class ItemCount {
     /// </summary>
     public int Count;
 
-    public static ItemCount Deserialize(string s) {
-        return DeserializeJson(JsonObject.Parse(s));
-    }
-
     public static ItemCount DeserializeJson(JsonObject source) {
         if (source == null) {
             return null;
@@ -24,10 +20,6 @@ public class ItemCount {
         ic.Color = Utils.ReadEnum(source, "Color", ColorKind.Random);
         ic.Count = (int)source.GetLong("Count");
         return ic;
-    }
-
-    public string Serialize() {
-        return SerializeJson().ToString();
     }
 
     public JsonObject SerializeJson() {

@@ -20,10 +20,6 @@ public class ItemGeneratorConfig {
     [NonSerialized]
     public int Generated;
 
-    public static ItemGeneratorConfig Deserialize(string s) {
-        return DeserializeJson(JsonObject.Parse(s));
-    }
-
     public static ItemGeneratorConfig DeserializeJson(JsonObject source) {
         if (source == null) {
             return null;
@@ -35,10 +31,6 @@ public class ItemGeneratorConfig {
         config.Count = (int)source.GetLong("Count");
         config.Interval = (int)source.GetLong("Interval");
         return config;
-    }
-
-    public string Serialize() {
-        return SerializeJson().ToString();
     }
 
     public JsonObject SerializeJson() {

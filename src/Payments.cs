@@ -25,6 +25,10 @@ public static class Payments
 		{
 			Wealth.Add(WealthType.PREMIUM_ACCOUNT, 1, TransactionType.PurchasePremium);
 		}
+		else if (kind == PurchaseKind.no_ads)
+		{
+			Wealth.Add(WealthType.NO_ADS, 1, TransactionType.PurchasePremium);
+		}
 		else
 		{
 			Wealth.Add(WealthType.RUBIES, GetItemValue(Array.Find(The.paymentService.ListAvailableForSellRubiesPacks(), p => p.id == id)), TransactionType.PurchaseRubies);

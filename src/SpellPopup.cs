@@ -14,6 +14,9 @@ public class SpellPopup : ConfirmPopup
         if (showPrice)
             header += " " + RubySetup.GetBoosterPrice(spell) + " [ruby]";
         Action use = () => The.gameLogic.CastBooster(spell);
-        ShowConfirm(typeof(SpellPopup), header, Localization.Get("Use"), cast ? use + onClose : null, onClose);
+        ConfirmPopup popup = ShowConfirm(typeof(SpellPopup), header, Localization.Get("Use"), cast ? use + onClose : null, onClose);
+        // A bot takes no offer: the popup closes itself, as the briefing and lost-life popups do.
+        if (popup != null && GlobalSetup.bot)
+            UIUtils.SetTimeout(popup.Close, 800, "SpellPopupAutoClose");
     }
 }

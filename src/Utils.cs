@@ -36,8 +36,8 @@ public static class Utils {
     }
 
     /// <summary>
-    /// Reads an enum stored by name, as CellConfig does: an empty or unknown name keeps value and
-    /// logs an error.
+    /// Reads an enum stored by name, as CellConfig does: an empty or unknown name keeps value, and
+    /// an unknown one logs an error.
     /// </summary>
     public static T ReadEnum<T>(JsonObject source, string key, T value) where T : struct {
         try {

@@ -1,30 +1,22 @@
 using System;
-using System.Threading;
 
 /// <summary>
-/// A float kept as XOR-masked bits, as pint keeps an int.
+/// A float kept as the bits of a pint, so masked as pint keeps an int.
 /// </summary>
 [Serializable]
 public struct pfloat {
-    private static int lastKey;
-
-    private int key;
-    private int masked;
-    private int check;
+    private pint bits;
 
     public pfloat(float value) {
-        int bits = BitConverter.SingleToInt32Bits(value);
-        key = Interlocked.Add(ref lastKey, unchecked((int)0x9E3779B9));
-        masked = bits ^ key;
-        check = unchecked(bits + key);
+        bits = BitConverter.SingleToInt32Bits(value);
     }
 
     public float GetValue() {
-        return BitConverter.Int32BitsToSingle(masked ^ key);
+        return BitConverter.Int32BitsToSingle(bits);
     }
 
     public bool IsValid() {
-        return unchecked((masked ^ key) + key) == check;
+        return bits.IsValid();
     }
 
     public static implicit operator pfloat(float value) {

@@ -192,11 +192,13 @@ public class CampaignTests
             Assert.Equal(9, Wealth.Get(WealthType.RUBIES));
             Assert.False(Open(typeof(BuyScreenNew)));
 
-            // Only the test's own call pays it; the purchase then gives the pack.
+            // Only the test's own calls pay them; each purchase then gives what it buys.
             The.paymentService.MarkPaid("purchase_100_rubies");
             Payments.Purchase(PurchaseKind.purchase_100_rubies);
+            The.paymentService.MarkPaid("no_ads");
+            Payments.Purchase(PurchaseKind.no_ads);
             Printer.Click("BuyCampaignButton");
-            Assert.Equal(99, Wealth.Get(WealthType.RUBIES));
+            Assert.Equal(new[] { 99, 1 }, new[] { Wealth.Get(WealthType.RUBIES), Wealth.Get(WealthType.NO_ADS) });
             Assert.Equal(UnlockState.Unlocked, ProgressLogic.GetCampaignUnlockState(Campaign.FirstCampaign));
             NoErrors();
         }

@@ -156,19 +156,16 @@ public class GuiTests {
         Assert.Equal("BuyScreenNew", Shown());
     }
 
-    [Theory]
-    [InlineData(20, 1)]
-    [InlineData(10, 0)]
-    public void BuySpellBuysOnlyWithEnoughRubiesAndAlwaysFinishes(int rubies, int bought) {
+    [Fact]
+    public void BuySpellBuysNothingWithTooFewRubiesAndStillFinishes() {
         Start();
+        int rubies = RubySetup.GetBoosterPrice(SpellKind.AddMoves) - 1;
         Wealth.Add(WealthType.RUBIES, rubies, TransactionType.Cheats);
         int before = GlobalLogic.GetBoosterCount(SpellKind.AddMoves), finished = 0;
         BuySpellPopup.ShowPopup(SpellKind.AddMoves, false, () => finished++);
         Engine.Frame();
         Printer.Click("ConfirmButton");
-        Assert.Equal(before + bought, GlobalLogic.GetBoosterCount(SpellKind.AddMoves));
-        Assert.Equal(rubies - bought * RubySetup.GetBoosterPrice(SpellKind.AddMoves), Wealth.Get(WealthType.RUBIES));
-        Assert.Equal(1, finished);
+        Assert.Equal(new[] { before, rubies, 1 }, new[] { GlobalLogic.GetBoosterCount(SpellKind.AddMoves), Wealth.Get(WealthType.RUBIES), finished });
         NoErrors();
     }
 

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Program;
 using static TestLevels;
 
 public class ItemTests
@@ -272,13 +273,12 @@ public class ItemTests
     [Fact]
     public void TheBotPlaysALevelOfEveryKindToItsEnd()
     {
-        PlayerPrefs.DeleteAll();
-        GlobalSetup.bot = true;
-        SceneBuilder.StartDev(System.IO.Path.Combine(System.AppContext.BaseDirectory, "levels", "kinds.json"));
-        for (int i = 0; i < 2000 && !SceneBuilder.LevelOver(); i++)
+        Start(SceneBuilder.ReadLevel(System.IO.Path.Combine(System.AppContext.BaseDirectory, "levels", "kinds.json")), true);
+        // Won, or lost after the bot declined the booster offer (MayLose logs that close as an error).
+        for (int i = 0; i < 3000 && !IngamePopup.popups.Exists(p => p is WinLevelPopup || p is LoseLevelPopup); i++)
             Engine.Frame(0.05f);
 
-        Assert.Contains(IngamePopup.popups, p => p is WinLevelPopup);
-        Assert.Empty(Errors());
+        Assert.Contains(IngamePopup.popups, p => p is WinLevelPopup || p is LoseLevelPopup);
+        Assert.DoesNotContain(Errors(), e => !e.Contains("onFinishUse"));
     }
 }

@@ -52,12 +52,6 @@ public static class TestLevels
         return The.gameLogic;
     }
 
-    public static void Run(float seconds)
-    {
-        for (float t = 0; t < seconds; t += 0.05f)
-            Engine.Frame(0.05f);
-    }
-
     public static List<string> Errors()
     {
         return Engine.Log.FindAll(l => l.StartsWith("Error:"));

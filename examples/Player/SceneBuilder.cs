@@ -9,7 +9,6 @@ public static partial class SceneBuilder
 {
     /// <summary>Set when a scene this host doesn't build is requested; the run ends there.</summary>
     public static bool Ended;
-    public static string EndedScene;
 
     static LevelConfig devLevel;
 
@@ -43,7 +42,6 @@ public static partial class SceneBuilder
                 break;
             default:
                 Ended = true;
-                EndedScene = scene;
                 Console.WriteLine("Scene " + scene + " requested: the run ends here.");
                 break;
         }

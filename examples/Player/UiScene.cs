@@ -6,9 +6,9 @@ public static partial class SceneBuilder
     /// <summary>
     /// Registers the UIRoot prefab (GuiBasePrefabs with the floating-text and progress-bar prefabs)
     /// as "ui/UIRoot" and the popup prefabs with PrefabLibrary; GuiBase.CheckOrAddUIRoot then adds
-    /// the root, which is returned.
+    /// the root.
     /// </summary>
-    public static GameObject BuildUi()
+    public static void BuildUi()
     {
         GameObject root = Prefab("UIRoot", typeof(UIRoot), typeof(GuiBasePrefabs), typeof(GuiBase));
         GuiBasePrefabs prefabs = root.GetComponent<GuiBasePrefabs>();
@@ -20,7 +20,6 @@ public static partial class SceneBuilder
         Engine.RegisterResource("ui/UIRoot", root);
         PrefabLibrary.Add(PopupPrefabs());
         GuiBase.CheckOrAddUIRoot();
-        return GuiBase.GetPopupParent();
     }
 
     static TextAnimation FloatingText(string name)

@@ -9,14 +9,9 @@ namespace Boomlagoon.JSON
 	{
 		private readonly List<JSONValue> values = new List<JSONValue>();
 
-		public int Length { get { return values.Count; } }
-
-		public JSONValue this[int index] { get { return values[index]; } }
-
-		/// <summary>A null value is kept as a JSON null.</summary>
 		public void Add(JSONValue value)
 		{
-			values.Add(value ?? new JSONValue((JsonObject)null));
+			values.Add(value);
 		}
 
 		public IEnumerator<JSONValue> GetEnumerator() { return values.GetEnumerator(); }

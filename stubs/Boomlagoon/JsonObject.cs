@@ -33,7 +33,7 @@ namespace Boomlagoon.JSON
 		{
 			if (!values.ContainsKey(key))
 				keys.Add(key);
-			values[key] = value ?? new JSONValue((JsonObject)null);
+			values[key] = value;
 		}
 
 		public bool ContainsKey(string key)
@@ -51,7 +51,6 @@ namespace Boomlagoon.JSON
 		public long GetLong(string key) { JSONValue v = Get(key, JSONValueType.Number); return v == null ? 0 : (long)v.Number; }
 		public bool GetBoolean(string key) { JSONValue v = Get(key, JSONValueType.Boolean); return v != null && v.Boolean; }
 		public JSONArray GetArray(string key) { JSONValue v = Get(key, JSONValueType.Array); return v == null ? null : v.Array; }
-		public JsonObject GetObject(string key) { JSONValue v = Get(key, JSONValueType.Object); return v == null ? null : v.Obj; }
 
 		public override string ToString()
 		{

@@ -43,13 +43,6 @@ public abstract class UITweener : MonoBehaviour
 		enabled = true;
 	}
 
-	public void ResetToBeginning()
-	{
-		mStarted = false;
-		mFactor = 0f;
-		Sample(0f, false);
-	}
-
 	/// <summary>Applies the tween at the given point of its run (0 start, 1 end), shaped by the method.</summary>
 	public void Sample(float factor, bool isFinished)
 	{

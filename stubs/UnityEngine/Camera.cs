@@ -8,8 +8,7 @@ namespace UnityEngine
 	{
 		static readonly List<Camera> cameras = new List<Camera>();
 
-		[SerializeField] float orthographicSizeValue = 5f;
-		[SerializeField] bool orthographicValue = true;
+		public float orthographicSize = 5f;
 
 		public Camera()
 		{
@@ -23,22 +22,10 @@ namespace UnityEngine
 			{
 				cameras.RemoveAll(c => c.destroyed);
 				foreach (Camera c in cameras)
-					if (c.gameObjectValue != null && c.enabled && c.gameObjectValue.activeInHierarchy)
+					if (c.enabled && c.gameObjectValue.activeInHierarchy)
 						return c;
 				return null;
 			}
-		}
-
-		public bool orthographic
-		{
-			get { return orthographicValue; }
-			set { orthographicValue = value; }
-		}
-
-		public float orthographicSize
-		{
-			get { return orthographicSizeValue; }
-			set { orthographicSizeValue = value; }
 		}
 
 		public float aspect
@@ -68,11 +55,6 @@ namespace UnityEngine
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
 			return ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
-		}
-
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			return ViewportToScreenPoint(WorldToViewportPoint(position));
 		}
 
 		public Ray ScreenPointToRay(Vector3 position)

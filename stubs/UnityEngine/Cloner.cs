@@ -17,33 +17,17 @@ namespace UnityEngine
 		const int MaxDepth = 10;
 		static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 
-		internal static Object Instantiate(Object original, Action<Transform> place)
+		internal static GameObject Instantiate(GameObject sourceRoot, Action<Transform> place)
 		{
-			if ((object)original == null || original.destroyed)
-				throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject sourceRoot = original as GameObject;
-			Component sourceComponent = original as Component;
-			if (sourceComponent != null)
-				sourceRoot = sourceComponent.gameObject;
-			if (sourceRoot == null)
-			{
-				Object plain = CopyPlainObject(original);
-				plain.name = original.name + "(Clone)";
-				return plain;
-			}
-
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			List<GameObject> order = new List<GameObject>();
 			GameObject root = CopyTree(sourceRoot, null, map, order);
 			root.name = sourceRoot.name + "(Clone)";
-			foreach (KeyValuePair<Object, Object> pair in new List<KeyValuePair<Object, Object>>(map))
+			foreach (KeyValuePair<Object, Object> pair in map)
 			{
 				Component from = pair.Key as Component;
 				if (from != null && !(from is Transform))
 					CopyFields(from, pair.Value, map, 0);
-				Renderer renderer = from as Renderer;
-				if (renderer != null && renderer.materialValue != null)
-					((Renderer)pair.Value).materialValue = new Material(renderer.materialValue);
 			}
 			if (place != null)
 				place(root.transform);
@@ -58,7 +42,7 @@ namespace UnityEngine
 						Engine.Wake(mb);
 				}
 			}
-			return sourceComponent != null ? (Object)map[sourceComponent] : root;
+			return root;
 		}
 
 		static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map, List<GameObject> order)
@@ -70,7 +54,6 @@ namespace UnityEngine
 			Transform st = source.transform, ct = copy.transform;
 			map[st] = ct;
 			ct.localPosition = st.localPosition;
-			ct.localRotation = st.localRotation;
 			ct.localScale = st.localScale;
 			if (parent != null)
 			{
@@ -83,19 +66,6 @@ namespace UnityEngine
 			foreach (Transform child in st.children)
 				if (!child.destroyed)
 					CopyTree(child.gameObjectValue, ct, map, order);
-			return copy;
-		}
-
-		static Object CopyPlainObject(Object original)
-		{
-			Material material = original as Material;
-			if (material != null)
-				return new Material(material);
-			Texture2D texture = original as Texture2D;
-			if (texture != null)
-				return new Texture2D(texture);
-			Object copy = (Object)CreateInstance(original.GetType());
-			CopyFields(original, copy, new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance), 0);
 			return copy;
 		}
 

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): components, behaviours and the Transform hierarchy.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -15,35 +14,24 @@ namespace UnityEngine
 
 		public Transform transform
 		{
-			get { return gameObjectValue == null ? null : gameObjectValue.transform; }
+			get { return gameObjectValue.transform; }
 		}
 
 		/// <summary>A component's name is its GameObject's name.</summary>
 		public override string name
 		{
-			get { return gameObjectValue == null ? base.name : gameObjectValue.name; }
-			set
-			{
-				if (gameObjectValue == null)
-					base.name = value;
-				else
-					gameObjectValue.name = value;
-			}
-		}
-
-		public T GetComponent<T>()
-		{
-			return gameObjectValue.GetComponent<T>();
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return gameObjectValue.GetComponent(type);
+			get { return gameObjectValue.name; }
+			set { gameObjectValue.name = value; }
 		}
 
 		public T GetComponentInChildren<T>()
 		{
 			return gameObjectValue.GetComponentInChildren<T>();
+		}
+
+		public T GetComponent<T>()
+		{
+			return gameObjectValue.GetComponent<T>();
 		}
 
 		public void SendMessage(string methodName)
@@ -53,8 +41,9 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, object value)
 		{
-			gameObjectValue.SendMessage(methodName, value);
+			gameObjectValue.Send(methodName, value);
 		}
+
 	}
 
 	public class Behaviour : Component
@@ -64,15 +53,7 @@ namespace UnityEngine
 		public bool enabled
 		{
 			get { return enabledValue; }
-			set
-			{
-				if (enabledValue == value)
-					return;
-				enabledValue = value;
-				MonoBehaviour mb = this as MonoBehaviour;
-				if (mb != null && !destroyed && mb.awoken && gameObjectValue.activeInHierarchy)
-					Engine.CallMessage(mb, value ? "OnEnable" : "OnDisable", null, false);
-			}
+			set { enabledValue = value; }
 		}
 	}
 
@@ -84,7 +65,6 @@ namespace UnityEngine
 
 		public Vector3 localPosition { get; set; }
 		public Vector3 localScale { get; set; } = Vector3.one;
-		public Quaternion localRotation { get; set; } = Quaternion.identity;
 
 		internal Transform()
 		{
@@ -98,9 +78,6 @@ namespace UnityEngine
 			{
 				if (ReferenceEquals(parentValue, value))
 					return;
-				for (Transform t = value; t != null; t = t.parentValue)
-					if (ReferenceEquals(t, this))
-						throw new InvalidOperationException("A transform cannot be parented under itself.");
 				bool was = gameObjectValue.activeInHierarchy;
 				if (parentValue != null)
 					parentValue.children.Remove(this);

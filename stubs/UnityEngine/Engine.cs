@@ -12,8 +12,8 @@ namespace UnityEngine
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
-		static readonly List<KeyValuePair<Object, double>> delayedDestroys = new List<KeyValuePair<Object, double>>();
-		static readonly List<Object> frameDestroys = new List<Object>();
+		static readonly List<KeyValuePair<GameObject, double>> delayedDestroys = new List<KeyValuePair<GameObject, double>>();
+		static readonly List<GameObject> frameDestroys = new List<GameObject>();
 		internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
 		internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		internal static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
@@ -36,9 +36,6 @@ namespace UnityEngine
 		/// <summary>"Sound: name" for every clip played.</summary>
 		public static List<string> PlayedClips { get; } = new List<string>();
 
-		/// <summary>Set by Application.Quit.</summary>
-		public static bool QuitRequested { get; internal set; }
-
 		class PendingInvoke
 		{
 			public MonoBehaviour target;
@@ -50,14 +47,10 @@ namespace UnityEngine
 		/// <summary>One frame: time advances, then Starts, Updates, due Invokes, coroutines, delayed and end-of-frame destroys, and a requested scene load.</summary>
 		public static void Frame(float deltaTime = 0.05f)
 		{
-			if (inFrame)
-				throw new InvalidOperationException("Engine.Frame was called from inside a frame.");
 			frameCount++;
 			clock += deltaTime;
 			Time.deltaTime = deltaTime;
 			Time.time = (float)clock;
-			keysDown.Clear();
-			keysHeld.Clear();
 			keysDown.UnionWith(nextDown);
 			keysHeld.UnionWith(nextHeld);
 			keysHeld.UnionWith(nextDown);
@@ -75,13 +68,13 @@ namespace UnityEngine
 					if (!mb.destroyed && mb.awoken && !mb.started && mb.enabled && mb.gameObjectValue.activeInHierarchy)
 					{
 						mb.started = true;
-						CallMessage(mb, "Start", null, false);
+						CallMessage(mb, "Start");
 					}
 				}
 				foreach (MonoBehaviour mb in snapshot)
 				{
 					if (!mb.destroyed && mb.started && mb.enabled && mb.gameObjectValue.activeInHierarchy)
-						CallMessage(mb, "Update", null, false);
+						CallMessage(mb, "Update");
 				}
 
 				foreach (PendingInvoke inv in invokes.ToArray())
@@ -109,7 +102,7 @@ namespace UnityEngine
 				}
 				coroutines.RemoveAll(c => c.done);
 
-				foreach (KeyValuePair<Object, double> d in delayedDestroys.ToArray())
+				foreach (KeyValuePair<GameObject, double> d in delayedDestroys.ToArray())
 				{
 					if (clock + Epsilon >= d.Value)
 					{
@@ -122,10 +115,10 @@ namespace UnityEngine
 			{
 				while (frameDestroys.Count > 0)
 				{
-					Object[] list = frameDestroys.ToArray();
+					GameObject[] list = frameDestroys.ToArray();
 					frameDestroys.Clear();
-					foreach (Object o in list)
-						DestroyNow(o);
+					foreach (GameObject go in list)
+						DestroyNow(go);
 				}
 				inFrame = false;
 				keysDown.Clear();
@@ -143,7 +136,6 @@ namespace UnityEngine
 		/// <summary>Destroys every object at once and clears coroutines, invokes, keys, Log, PlayedClips, GUI input, resources and time. PlayerPrefs stay.</summary>
 		public static void Reset()
 		{
-			inFrame = false;
 			foreach (GameObject go in objects.ToArray())
 				if (!go.destroyed && go.transform.parentValue == null)
 					DestroyNow(go);
@@ -167,7 +159,6 @@ namespace UnityEngine
 			clock = 0;
 			Time.time = 0;
 			Time.deltaTime = 0;
-			QuitRequested = false;
 			Application.loadedLevelName = "";
 			Screen.width = 1024;
 			Screen.height = 768;
@@ -180,8 +171,7 @@ namespace UnityEngine
 		public static void PressKey(KeyCode key, params KeyCode[] held)
 		{
 			nextDown.Add(key);
-			if (held != null)
-				nextHeld.UnionWith(held);
+			nextHeld.UnionWith(held);
 		}
 
 		/// <summary>What Resources.Load(path) returns.</summary>
@@ -203,12 +193,10 @@ namespace UnityEngine
 			if (mb.awoken || mb.destroyed)
 				return;
 			mb.awoken = true;
-			CallMessage(mb, "Awake", null, false);
-			if (!mb.destroyed && mb.enabled && mb.gameObjectValue.activeInHierarchy)
-				CallMessage(mb, "OnEnable", null, false);
+			CallMessage(mb, "Awake");
 		}
 
-		/// <summary>Runs Awake/OnEnable or OnDisable (and stops coroutines) when an object's activeInHierarchy changed.</summary>
+		/// <summary>Runs Awake, or stops coroutines, when an object's activeInHierarchy changed.</summary>
 		internal static void ActiveChanged(GameObject go, bool was)
 		{
 			bool now = go.activeInHierarchy;
@@ -227,12 +215,8 @@ namespace UnityEngine
 				if (go.destroyed || !go.activeInHierarchy)
 					return;
 				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb == null || mb.destroyed)
-					continue;
-				if (!mb.awoken)
+				if (mb != null)
 					Wake(mb);
-				else if (mb.enabled)
-					CallMessage(mb, "OnEnable", null, false);
 			}
 			foreach (Transform child in go.transform.children.ToArray())
 				if (child.gameObjectValue.activeSelfValue && !child.destroyed)
@@ -244,11 +228,8 @@ namespace UnityEngine
 			foreach (Component c in go.components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb == null || mb.destroyed)
-					continue;
-				if (mb.awoken && mb.enabled)
-					CallMessage(mb, "OnDisable", null, false);
-				StopCoroutines(mb);
+				if (mb != null)
+					StopCoroutines(mb);
 			}
 			foreach (Transform child in go.transform.children.ToArray())
 				if (child.gameObjectValue.activeSelfValue)
@@ -279,17 +260,17 @@ namespace UnityEngine
 			return null;
 		}
 
-		/// <summary>Calls a message by name; a returned IEnumerator runs as a coroutine. False when the object has no such method.</summary>
-		internal static bool CallMessage(MonoBehaviour mb, string name, object value, bool hasValue)
+		/// <summary>Calls a message by name, with the value when the method takes it; a returned IEnumerator runs as a coroutine.</summary>
+		internal static void CallMessage(MonoBehaviour mb, string name, object value = null)
 		{
 			MethodInfo method = null;
 			object[] args = null;
-			if (hasValue)
+			if (value != null)
 			{
 				foreach (MethodInfo m in FindMethods(mb.GetType(), name))
 				{
 					ParameterInfo[] ps = m.GetParameters();
-					if (ps.Length == 1 && (value == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(value)))
+					if (ps.Length == 1 && ps[0].ParameterType.IsInstanceOfType(value))
 					{
 						method = m;
 						args = new object[] { value };
@@ -299,10 +280,8 @@ namespace UnityEngine
 			}
 			if (method == null)
 				method = FindMethod(mb.GetType(), name, 0);
-			if (method == null)
-				return false;
-			Call(mb, method, args);
-			return true;
+			if (method != null)
+				Call(mb, method, args);
 		}
 
 		static void Call(MonoBehaviour mb, MethodInfo method, object[] args)
@@ -326,8 +305,6 @@ namespace UnityEngine
 
 		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
 		{
-			if (routine == null)
-				throw new ArgumentNullException("routine");
 			if (mb.destroyed)
 				return null;
 			if (!mb.gameObjectValue.activeInHierarchy)
@@ -380,9 +357,6 @@ namespace UnityEngine
 					co.until = clock + wait.seconds;
 					return;
 				}
-				IEnumerator nested = y as IEnumerator;
-				if (nested != null)
-					y = StartCoroutine(co.owner, nested);
 				Coroutine other = y as Coroutine;
 				if (other != null)
 				{
@@ -421,66 +395,35 @@ namespace UnityEngine
 
 		// ---- destroying and scenes ----
 
-		internal static void Destroy(Object obj)
+		internal static void Destroy(GameObject obj)
 		{
-			if ((object)obj == null || obj.destroyed)
-				return;
-			foreach (Object o in frameDestroys)
-				if (ReferenceEquals(o, obj))
-					return;
-			frameDestroys.Add(obj);
+			if ((object)obj != null && !obj.destroyed && !frameDestroys.Contains(obj))
+				frameDestroys.Add(obj);
 		}
 
-		internal static void DestroyDelayed(Object obj, float t)
+		internal static void DestroyDelayed(GameObject obj, float t)
 		{
-			if ((object)obj == null)
-				return;
-			if (t <= 0)
-				Destroy(obj);
-			else
-				delayedDestroys.Add(new KeyValuePair<Object, double>(obj, clock + t));
+			delayedDestroys.Add(new KeyValuePair<GameObject, double>(obj, clock + t));
 		}
 
-		static void DestroyNow(Object obj)
+		static void DestroyNow(GameObject go)
 		{
-			if ((object)obj == null || obj.destroyed)
+			if (go.destroyed)
 				return;
-			GameObject go = obj as GameObject;
-			if (go != null)
+			List<GameObject> tree = new List<GameObject>();
+			Collect(go, tree);
+			foreach (GameObject g in tree)
+				foreach (Component c in g.components.ToArray())
+					EndBehaviour(c as MonoBehaviour);
+			foreach (GameObject g in tree)
 			{
-				List<GameObject> tree = new List<GameObject>();
-				Collect(go, tree);
-				if (go.activeInHierarchy)
-					Deactivate(go);
-				foreach (GameObject g in tree)
-					foreach (Component c in g.components.ToArray())
-						EndBehaviour(c as MonoBehaviour, false);
-				foreach (GameObject g in tree)
-				{
-					foreach (Component c in g.components)
-						c.destroyed = true;
-					g.destroyed = true;
-				}
-				Transform parent = go.transform.parentValue;
-				if (parent != null)
-					parent.children.Remove(go.transform);
-				return;
+				foreach (Component c in g.components)
+					c.destroyed = true;
+				g.destroyed = true;
 			}
-			Component comp = obj as Component;
-			if (comp is Transform)
-			{
-				Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
-				return;
-			}
-			if (comp != null)
-			{
-				EndBehaviour(comp as MonoBehaviour, comp.gameObjectValue != null && comp.gameObjectValue.activeInHierarchy);
-				comp.destroyed = true;
-				if (comp.gameObjectValue != null)
-					comp.gameObjectValue.components.Remove(comp);
-				return;
-			}
-			obj.destroyed = true;
+			Transform parent = go.transform.parentValue;
+			if (parent != null)
+				parent.children.Remove(go.transform);
 		}
 
 		static void Collect(GameObject go, List<GameObject> tree)
@@ -490,16 +433,14 @@ namespace UnityEngine
 				Collect(child.gameObjectValue, tree);
 		}
 
-		static void EndBehaviour(MonoBehaviour mb, bool disable)
+		static void EndBehaviour(MonoBehaviour mb)
 		{
 			if (mb == null || mb.destroyed)
 				return;
-			if (disable && mb.awoken && mb.enabled)
-				CallMessage(mb, "OnDisable", null, false);
 			StopCoroutines(mb);
 			CancelInvoke(mb, null);
 			if (mb.awoken)
-				CallMessage(mb, "OnDestroy", null, false);
+				CallMessage(mb, "OnDestroy");
 		}
 
 		internal static void RequestScene(string name)

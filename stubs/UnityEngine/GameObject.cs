@@ -10,10 +10,6 @@ namespace UnityEngine
 		internal bool activeSelfValue = true;
 		readonly Transform transformValue;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -117,21 +113,16 @@ namespace UnityEngine
 		/// <summary>Calls the method of that name (any visibility, base classes included) on every MonoBehaviour here.</summary>
 		public void SendMessage(string methodName)
 		{
-			Send(methodName, null, false);
+			Send(methodName, null);
 		}
 
-		public void SendMessage(string methodName, object value)
-		{
-			Send(methodName, value, true);
-		}
-
-		void Send(string methodName, object value, bool hasValue)
+		internal void Send(string methodName, object value)
 		{
 			foreach (Component c in components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb != null && !mb.destroyed)
-					Engine.CallMessage(mb, methodName, value, hasValue);
+					Engine.CallMessage(mb, methodName, value);
 			}
 		}
 	}

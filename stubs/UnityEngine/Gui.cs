@@ -7,8 +7,8 @@ namespace UnityEngine
 {
 	public class GUIContent
 	{
-		public string text { get; set; }
-		public Texture image { get; set; }
+		public string text { get; }
+		public Texture image { get; }
 
 		public GUIContent(string text)
 		{
@@ -72,16 +72,12 @@ namespace UnityEngine
 
 	public static class GUI
 	{
-		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
+		public static Matrix4x4 matrix { get; set; }
 		public static GUISkin skin { get; set; } = new GUISkin();
 		public static Color backgroundColor { get; set; } = Color.white;
-		public static Color color { get; set; } = Color.white;
 
 		public static bool Button(Rect position, string text) { return Engine.GuiButton(position, text); }
 		public static bool Button(Rect position, GUIContent content) { return Engine.GuiButton(position, Engine.ContentLabel(content)); }
-		public static bool Button(Rect position, Texture image) { return Engine.GuiButton(position, Engine.TextureLabel(image)); }
-		public static void Label(Rect position, string text) { Engine.GuiLabel(position, text); }
-		public static string TextField(Rect position, string text) { return Engine.GuiTextField(position, text); }
 		public static bool Toggle(Rect position, bool value, string text) { return Engine.GuiToggle(position, value, text); }
 
 		public static int SelectionGrid(Rect position, int selected, GUIContent[] contents, int xCount)
@@ -97,6 +93,7 @@ namespace UnityEngine
 		public static void EndGroup() { Engine.EndGroup(); }
 	}
 
+	/// <summary>Layout groups place nothing: GUILayout controls are recorded in drawing order, without a rect.</summary>
 	public static class GUILayout
 	{
 		public static void BeginVertical() { }
@@ -107,9 +104,9 @@ namespace UnityEngine
 		public static Vector2 BeginScrollView(Vector2 scrollPosition) { return scrollPosition; }
 		public static void EndScrollView() { }
 
-		public static void Label(string text) { Engine.GuiLabel(null, text); }
+		public static void Label(string text) { Engine.GuiLabel(text); }
 		public static bool Button(string text) { return Engine.GuiButton(null, text); }
-		public static string TextField(string text) { return Engine.GuiTextField(null, text); }
+		public static string TextField(string text) { return Engine.GuiTextField(text); }
 		public static bool Toggle(bool value, string text) { return Engine.GuiToggle(null, value, text); }
 		public static int SelectionGrid(int selected, string[] texts, int xCount) { return Engine.GuiGrid(null, selected, (string[])texts.Clone(), xCount); }
 
@@ -147,7 +144,7 @@ namespace UnityEngine
 			}
 		}
 
-		static List<GuiControl> guiControls = new List<GuiControl>();
+		static List<GuiControl> guiControls;
 		static readonly List<GuiInput> queuedInput = new List<GuiInput>();
 		static readonly List<GuiInput> passInput = new List<GuiInput>();
 		static readonly Stack<Vector2> groups = new Stack<Vector2>();
@@ -170,28 +167,24 @@ namespace UnityEngine
 		{
 			foreach (GuiInput input in passInput)
 				Debug.LogWarning("GUI input matched no control: " + input);
-			passInput.Clear();
-			groups.Clear();
-			groupOffset = Vector2.zero;
-			Event.current.button = 0;
 			return guiControls;
 		}
 
 		/// <summary>Clicks the first Button or Toggle with that label (or "#N", its order), or the grid item with that label.</summary>
-		public static void QueueClick(string labelOrIndex, int button = 0)
+		public static void QueueClick(string labelOrIndex)
 		{
-			queuedInput.Add(new GuiInput { kind = GuiInputKind.Click, target = labelOrIndex, button = button });
+			queuedInput.Add(new GuiInput { kind = GuiInputKind.Click, target = labelOrIndex });
 		}
 
 		/// <summary>Clicks the first GUI Button, Toggle or grid cell whose absolute rect holds the point.</summary>
-		public static void QueueClickAt(float x, float y, int button = 0)
+		public static void QueueClickAt(float x, float y, int button)
 		{
 			queuedInput.Add(new GuiInput { kind = GuiInputKind.ClickAt, point = new Vector2(x, y), button = button });
 		}
 
 		public static void QueueText(string labelOrIndex, string text)
 		{
-			queuedInput.Add(new GuiInput { kind = GuiInputKind.Text, target = labelOrIndex, text = text ?? "" });
+			queuedInput.Add(new GuiInput { kind = GuiInputKind.Text, target = labelOrIndex, text = text });
 		}
 
 		public static void QueueSelect(string labelOrIndex, int index)
@@ -201,16 +194,8 @@ namespace UnityEngine
 
 		static void ResetGui()
 		{
-			guiControls = new List<GuiControl>();
 			queuedInput.Clear();
-			passInput.Clear();
-			groups.Clear();
-			groupOffset = Vector2.zero;
-			Event.current.button = 0;
-			GUI.matrix = Matrix4x4.identity;
-			GUI.skin = new GUISkin();
 			GUI.backgroundColor = Color.white;
-			GUI.color = Color.white;
 		}
 
 		internal static string TextureLabel(Texture image)
@@ -237,8 +222,7 @@ namespace UnityEngine
 
 		internal static void EndGroup()
 		{
-			if (groups.Count > 0)
-				groupOffset = groups.Pop();
+			groupOffset = groups.Pop();
 		}
 
 		static GuiControl AddControl(string kind, string label, Rect? position)
@@ -290,9 +274,9 @@ namespace UnityEngine
 			return input;
 		}
 
-		internal static void GuiLabel(Rect? position, string text)
+		internal static void GuiLabel(string text)
 		{
-			AddControl("Label", text, position);
+			AddControl("Label", text, null);
 		}
 
 		internal static bool GuiButton(Rect? position, string text)
@@ -309,9 +293,9 @@ namespace UnityEngine
 			return value;
 		}
 
-		internal static string GuiTextField(Rect? position, string text)
+		internal static string GuiTextField(string text)
 		{
-			GuiControl c = AddControl("TextField", null, position);
+			GuiControl c = AddControl("TextField", null, null);
 			GuiInput input = TakeInput(c, GuiInputKind.Text);
 			if (input != null)
 				text = input.text;

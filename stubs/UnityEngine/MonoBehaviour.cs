@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	/// <summary>Awake, Start, Update, OnEnable, OnDisable and OnDestroy are found by name (any visibility, base classes included).</summary>
+	/// <summary>Awake, Start, Update and OnDestroy are found by name (any visibility, base classes included).</summary>
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken;
@@ -16,20 +16,10 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, routine);
 		}
 
-		public void StopAllCoroutines()
-		{
-			Engine.StopCoroutines(this);
-		}
-
 		/// <summary>Calls the method of that name after that much game time.</summary>
 		public void Invoke(string methodName, float time)
 		{
 			Engine.AddInvoke(this, methodName, time);
-		}
-
-		public void CancelInvoke()
-		{
-			Engine.CancelInvoke(this, null);
 		}
 
 		public void CancelInvoke(string methodName)
@@ -38,11 +28,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 
@@ -53,7 +39,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>A running routine; yielding it waits until it has ended.</summary>
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;

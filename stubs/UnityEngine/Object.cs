@@ -36,11 +36,6 @@ namespace UnityEngine
 			return !(x == y);
 		}
 
-		public static implicit operator bool(Object o)
-		{
-			return !IsNull(o);
-		}
-
 		public override bool Equals(object other)
 		{
 			return ReferenceEquals(this, other);
@@ -58,12 +53,12 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			return Cloner.Instantiate(original, null);
+			return Cloner.Instantiate((GameObject)original, null);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			return Cloner.Instantiate(original, t => { t.position = position; t.localRotation = rotation; });
+			return Cloner.Instantiate((GameObject)original, t => t.position = position);
 		}
 
 		/// <summary>The root object (or a component's) then outlives scene loads, not Engine.Reset, as assets do.</summary>
@@ -73,16 +68,16 @@ namespace UnityEngine
 			(c != null ? c.gameObject : (GameObject)target).keptOnLoad = true;
 		}
 
-		/// <summary>The object goes at the end of the current frame (or of the next one, when called between frames), as in Unity.</summary>
+		/// <summary>The GameObject goes at the end of the current frame (or of the next one, when called between frames), as in Unity.</summary>
 		public static void Destroy(Object obj)
 		{
-			Engine.Destroy(obj);
+			Engine.Destroy((GameObject)obj);
 		}
 
-		/// <summary>Destroys the object once that much game time has passed.</summary>
+		/// <summary>Destroys the GameObject once that much game time has passed.</summary>
 		public static void Destroy(Object obj, float t)
 		{
-			Engine.DestroyDelayed(obj, t);
+			Engine.DestroyDelayed((GameObject)obj, t);
 		}
 
 		/// <summary>Live components of that type (base types included) on active objects, in creation order.</summary>
@@ -93,8 +88,6 @@ namespace UnityEngine
 			{
 				if (go.destroyed || !go.activeInHierarchy)
 					continue;
-				if (type.IsAssignableFrom(typeof(GameObject)))
-					found.Add(go);
 				foreach (Component c in go.components)
 					if (!c.destroyed && type.IsInstanceOfType(c))
 						found.Add(c);

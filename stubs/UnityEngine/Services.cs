@@ -14,8 +14,7 @@ namespace UnityEngine
 	/// <summary>A seeded xorshift generator.</summary>
 	public static class Random
 	{
-		static int seedValue = Environment.TickCount;
-		static uint state = Mix(seedValue);
+		static uint state = Mix(Environment.TickCount);
 
 		static uint Mix(int seed)
 		{
@@ -26,22 +25,9 @@ namespace UnityEngine
 			return s == 0 ? 0x6D2B79F5u : s;
 		}
 
-		static uint Next()
-		{
-			state ^= state << 13;
-			state ^= state >> 17;
-			state ^= state << 5;
-			return state;
-		}
-
 		public static int seed
 		{
-			get { return seedValue; }
-			set
-			{
-				seedValue = value;
-				state = Mix(value);
-			}
+			set { state = Mix(value); }
 		}
 
 		/// <summary>min inclusive, max exclusive; min when max &lt;= min.</summary>
@@ -49,19 +35,10 @@ namespace UnityEngine
 		{
 			if (max <= min)
 				return min;
-			return (int)(min + (long)(Next() % (ulong)((long)max - min)));
-		}
-
-		/// <summary>Both ends inclusive.</summary>
-		public static float Range(float min, float max)
-		{
-			return min + (max - min) * value;
-		}
-
-		/// <summary>0 to 1, both inclusive.</summary>
-		public static float value
-		{
-			get { return (float)(Next() / (double)uint.MaxValue); }
+			state ^= state << 13;
+			state ^= state >> 17;
+			state ^= state << 5;
+			return (int)(min + (long)(state % (ulong)((long)max - min)));
 		}
 	}
 
@@ -88,19 +65,10 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
-		Backspace = 8,
-		Tab = 9,
 		Return = 13,
 		Escape = 27,
-		Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+		F2 = 283, F4 = 285, F6 = 287, F7, F8, F11 = 292, F12,
 		RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
-		Mouse0 = 323, Mouse1, Mouse2,
 	}
 
 	/// <summary>Kept for the process; Save does nothing.</summary>
@@ -117,14 +85,9 @@ namespace UnityEngine
 		public static int GetInt(string key) { return Get(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
 		public static void SetInt(string key, int value) { values[key] = value; }
-		public static float GetFloat(string key) { return Get(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
-		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static string GetString(string key) { return Get(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static void SetString(string key, string value) { values[key] = value; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
 		public static void Save() { }
 	}
@@ -149,12 +112,6 @@ namespace UnityEngine
 		public static void LoadLevel(string name)
 		{
 			Engine.RequestScene(name);
-		}
-
-		/// <summary>Sets Engine.QuitRequested; the host ends.</summary>
-		public static void Quit()
-		{
-			Engine.QuitRequested = true;
 		}
 	}
 
