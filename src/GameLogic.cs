@@ -1556,7 +1556,13 @@ public class GameLogic : GameLogicAbstract
 		SoundUtils.PlaySound(SoundFxManager.instance.Win);
 		BoosterButton.DisableAllButtons();
 
-		WinLevelPopup.ShowPopup(ScenesLogic.QuitGame);
+		// A campaign win that leaves no level to play completes the game.
+		bool levelLeft = The.gameKind != GameKind.Campaign;
+		foreach (CampaignConfig config in CampaignSetup.Campaigns.Values)
+		{
+			levelLeft = levelLeft || config.Levels.Exists(level => !ProgressLogic.IsLevelCompleted(level));
+		}
+		WinLevelPopup.ShowPopup(levelLeft ? ScenesLogic.QuitGame : (Action)(() => CompletedGamePopup.ShowPopup(ScenesLogic.QuitGame)));
 	}
 
 	/// <summary>

@@ -5,8 +5,16 @@ using UnityEngine;
 /// </summary>
 public static class ScenesLogic
 {
+	/// <summary>
+	/// A level needs a life: without one the life and VIP offer opens instead.
+	/// </summary>
 	public static void Replay()
 	{
+		if (!Wealth.IsLivesOk())
+		{
+			GuiBase.ShowLifeAndVipPopup();
+			return;
+		}
 		Application.LoadLevel(Scenes.Game.ToString());
 	}
 
@@ -65,6 +73,6 @@ public static class ScenesLogic
 	{
 		The.gameKind = GameKind.Campaign;
 		The.nextLevel = level;
-		Application.LoadLevel(Scenes.Game.ToString());
+		Replay();
 	}
 }

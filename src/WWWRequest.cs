@@ -1,6 +1,7 @@
 using System;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
 
 /// <summary>
 /// A POST under way, read as Unity's WWW is: once done, text holds the reply or error the failure.
@@ -9,12 +10,18 @@ public class WWWRequest
 {
 	private static readonly HttpClient client = new HttpClient();
 
+	/// <summary>
+	/// Requests not done yet.
+	/// </summary>
+	public static int Pending;
+
 	public volatile bool done;
 	public string text;
 	public string error;
 
 	public WWWRequest(string url, string body)
 	{
+		Interlocked.Increment(ref Pending);
 		Post(url, body);
 	}
 
@@ -33,5 +40,6 @@ public class WWWRequest
 			error = e.Message;
 		}
 		done = true;
+		Interlocked.Decrement(ref Pending);
 	}
 }

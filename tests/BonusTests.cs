@@ -36,14 +36,24 @@ public class BonusTests {
     [Fact]
     public void LaunchGrantsRegistrationOnceAndDailyBonusOncePerDay() {
         Fresh();
-        Assert.Equal(10 + 5, Launch());
-        Assert.Equal(0, Launch());
-        DaysPass("chainedBonus", 1);
-        DaysPass("registrationBonus", 1);
-        Assert.Equal(10, Launch());
-        Assert.False(BonusSetup.IsBonusAvailable(BonusKind.RegistrationBonus, BonusSetupAbstract.GetBonusHistory()));
-        Assert.Single(Notifications.scheduled);
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Error:"));
+        string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString(), "prefs");
+        PlayerPrefs.UseFile(file);
+        try {
+            Assert.Equal(10 + 5, Launch());
+            // The next launch of the same day reads the saved file.
+            PlayerPrefs.UseFile(file);
+            The.progress = null;
+            Assert.Equal(0, Launch());
+            Assert.Equal(15, Rubies());
+            DaysPass("chainedBonus", 1);
+            DaysPass("registrationBonus", 1);
+            Assert.Equal(10, Launch());
+            Assert.False(BonusSetup.IsBonusAvailable(BonusKind.RegistrationBonus, BonusSetupAbstract.GetBonusHistory()));
+            Assert.Single(Notifications.scheduled);
+            Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Error:"));
+        } finally {
+            PlayerPrefs.UseFile(null);
+        }
     }
 
     [Fact]

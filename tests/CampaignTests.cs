@@ -37,12 +37,14 @@ public class CampaignTests
         return UnityEngine.Object.FindObjectsOfType(typeof(LevelButtonNewUnity)).Cast<LevelButtonNewUnity>().Single(b => b.levelIndex == levelIndex);
     }
 
-    /// <summary>Plays campaign level 1 to a win through the F11 cheat; returns the final score.</summary>
-    static int WinLevelOne()
+    /// <summary>Starts campaign level N from its map button and plays it to a win through the F11 cheat; returns the final score.</summary>
+    static int WinLevel(int index)
     {
-        SceneBuilder.StartCampaign(1);
+        SceneBuilder.StartCampaign(index);
+        Assert.True(Open(typeof(DifficultySelectorPopup)));
+        Printer.Click("ConfirmButton");
         Frames(1.5f);
-        Assert.True(Open(typeof(TutorialPopup)));
+        Assert.True(Open(index == 1 ? typeof(TutorialPopup) : typeof(MissionPopup)));
         Printer.Click("CloseButton");
         Frames(0.5f);
         Engine.PressKey(KeyCode.F11);
@@ -59,7 +61,7 @@ public class CampaignTests
         GlobalSetup.cheats = true;
         try
         {
-            int score = WinLevelOne();
+            int score = WinLevel(1);
             NoErrors();
             LevelConfig level = First.GetLevelByIndex(1, false);
             Assert.True(ProgressLogic.IsLevelCompleted(level));
@@ -76,10 +78,40 @@ public class CampaignTests
             Assert.True(MapButton(1).textureOnCompleted.activeSelf);
             Assert.True(MapButton(2).textureOnActive.activeSelf);
 
-            WinLevelOne();
+            WinLevel(1);
             NoErrors();
             Assert.Equal(7, Wealth.Get(WealthType.RUBIES));
             Assert.Equal(RubySetup.MaxLives - 2, Wealth.Get(WealthType.LIVES));
+        }
+        finally
+        {
+            GlobalSetup.cheats = false;
+        }
+    }
+
+    [Fact]
+    public void ALockedLevelStartsNothingAndWinningTheLastLevelCompletesTheGame()
+    {
+        PlayerPrefs.DeleteAll();
+        The.progress = null;
+        SceneBuilder.StartWorldMap();
+        int last = First.Levels.Count;
+        SceneBuilder.StartCampaign(last);
+        Assert.Empty(IngamePopup.popups);
+        Assert.Equal(new[] { "WorldMap", RubySetup.MaxLives.ToString() }, new[] { Application.loadedLevelName, Wealth.Get(WealthType.LIVES).ToString() });
+
+        GlobalSetup.cheats = true;
+        try
+        {
+            for (int i = 1; i < last; i++)
+                ProgressLogic.SetLevelCompleted(Campaign.FirstCampaign, i, 0);
+            WinLevel(last);
+            Printer.Click("CloseButton");
+            Assert.True(Open(typeof(CompletedGamePopup)));
+            Printer.Click("CloseButton");
+            Engine.Frame();
+            Assert.Equal("WorldMap", Application.loadedLevelName);
+            NoErrors();
         }
         finally
         {

@@ -70,7 +70,10 @@ public class GuiTests {
         PlayerPrefs.DeleteAll();
         The.progress = null;
         GlobalSetup.bot = false;
+        Saves.CheckProgress();
+        ProgressLogic.SetLevelCompleted(Campaign.FirstCampaign, 1, 0);
         SceneBuilder.StartCampaign(2);
+        Printer.Click("ConfirmButton");
         Run(1.1f);
         MissionPopup popup = (MissionPopup)IngamePopup.popups.Single();
         Assert.Equal("Level 2", popup.levelName.text);
@@ -108,7 +111,6 @@ public class GuiTests {
         Start();
         string ran = "";
         ConfirmPopup.ShowPopup("Sure?", "Yes", () => ran += "second", () => ran += "first");
-        Engine.Frame();
         Printer.Click(button);
         Assert.Equal(expected, ran);
         Assert.Equal("", Shown());

@@ -121,7 +121,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void OutOfMovesLosesALifeThenLoseLevelPopupReplays()
+    public void OutOfMovesLosesALifeThenLoseLevelPopupReplaysOnlyWithALife()
     {
         GameLogic logic = Start(Level(WinCondition.DestroyAllJelly, 1,
             "R R G",
@@ -141,10 +141,49 @@ public class PlayTests
 
         Run(3);
         Assert.IsType<LoseLevelPopup>(IngamePopup.popups.Single());
+        Wealth.Consume(WealthType.LIVES, Wealth.Get(WealthType.LIVES), TransactionType.SpendLife);
+        Printer.Click("PlayButton");
+        Assert.Same(logic, The.gameLogic);
+        Assert.IsAssignableFrom<LifePopup>(IngamePopup.popups.Last());
+        Wealth.Add(WealthType.LIVES, 1, TransactionType.Cheats);
         Printer.Click("CrossToMapButton");
         Run(0.1f);
         Assert.NotSame(logic, The.gameLogic);
         Assert.Equal(0, The.gameLogic.moves);
+        Assert.Empty(Errors());
+    }
+
+    [Fact]
+    public void TheExitButtonsDialogEndsTheLevelAsAManualLossThatEscapeLeaves()
+    {
+        Start(Level(WinCondition.DestroyAllJelly, 10, "R G", "G Rj"));
+        Run(0.1f);
+        Printer.Click("ExitButton");
+        Assert.IsType<QuitMissionPopup>(IngamePopup.popups.Single());
+
+        Printer.Click("EndGame");
+        Run(3);
+        LoseLevelPopup lose = (LoseLevelPopup)IngamePopup.popups.Single();
+        Assert.StartsWith(Localization.Get("ManualLost"), lose.failedMissionLabel.text);
+        Assert.Null(lose.CloseButton);
+        Engine.PressKey(KeyCode.Escape);
+        Engine.Frame();
+        Assert.True(SceneBuilder.Ended);
+        Assert.Empty(Errors());
+    }
+
+    [Fact]
+    public void ThePopupCommandOpensThePlatformsShopWithTheBillingPacks()
+    {
+        Start(Level(WinCondition.DestroyAllJelly, 10, "R G", "G Rj"));
+        Run(0.1f);
+        Assert.True(Command(new[] { "popup", "BuyScreenNew" }));
+        Assert.IsType<BuyScreenNew>(IngamePopup.popups.Single());
+        Assert.NotEmpty(Object.FindObjectsOfType(typeof(BuyScreenButton)));
+        Engine.PressKey(KeyCode.Return);
+        Engine.Frame();
+        Assert.Contains("Billing: purchase of purchase_100_rubies started, not paid", Engine.Log);
+        Assert.Equal(0, Wealth.Get(WealthType.RUBIES));
         Assert.Empty(Errors());
     }
 

@@ -5,17 +5,20 @@ using UnityEngine;
 
 public static partial class SceneBuilder
 {
-    /// <summary>Plays campaign level N (from 1) through GameKind.Campaign.</summary>
+    /// <summary>Starts campaign level N (from 1) as a player does: the WorldMap scene, then a click on its button.</summary>
     public static void StartCampaign(int levelIndex)
     {
-        LevelConfig level = LoadCampaign().GetLevelByIndex(levelIndex, false);
-        if (level != null)
-            ScenesLogic.LoadCampaignLevel(level);
-        else
+        StartWorldMap();
+        if (CampaignConfig.GetCampaign(Campaign.FirstCampaign).GetLevelByIndex(levelIndex, false) == null)
         {
             Ended = true;
             Console.WriteLine("The campaign has no level " + levelIndex);
+            return;
         }
+        Printer.Click("Level" + levelIndex);
+        foreach (LevelButtonNewUnity b in UnityEngine.Object.FindObjectsOfType(typeof(LevelButtonNewUnity)))
+            if (b.name == "Level" + levelIndex && !b.textureOnCompleted.activeSelf && !b.textureOnActive.activeSelf)
+                Console.WriteLine("Level " + levelIndex + " is locked: nothing starts.");
     }
 
     /// <summary>Shows the WorldMap scene of the campaign.</summary>
@@ -66,6 +69,7 @@ public static partial class SceneBuilder
                 LevelButtonNewLoaderUnity loader = WidgetTree(go, typeof(LevelButtonNewLoaderUnity), 1).GetComponent<LevelButtonNewLoaderUnity>();
                 loader.campaign = campaign.Campaign;
                 loader.levelIndex = i;
+                loader.levelButton.name = "Level" + i; // what `click` names it by
             }
         }
         map.SetActive(true);
@@ -74,10 +78,10 @@ public static partial class SceneBuilder
 
 public static partial class Printer
 {
-    /// <summary>The map's level buttons: completed, active or locked.</summary>
+    /// <summary>The map's level buttons, by the name that `click` takes: completed, active or locked.</summary>
     static void PrintWorldMap()
     {
         foreach (LevelButtonNewUnity b in UnityEngine.Object.FindObjectsOfType(typeof(LevelButtonNewUnity)))
-            Console.WriteLine("Level " + b.campaign + " " + b.levelIndex + ": " + (b.textureOnCompleted.activeSelf ? "completed" : b.textureOnActive.activeSelf ? "active" : "locked"));
+            Console.WriteLine(b.name + " (" + b.campaign + "): " + (b.textureOnCompleted.activeSelf ? "completed" : b.textureOnActive.activeSelf ? "active" : "locked"));
     }
 }

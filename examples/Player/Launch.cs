@@ -42,14 +42,13 @@ public static partial class SceneBuilder
         BonusSetup.GrantRegistrationBonusIfAvailable();
         BonusSetup.GrantChainedBonusIfAvailable();
         if (Wealth.IsPremiumAccount())
-            foreach (BonusResponse bonus in BonusSetup.ProcessAndGetPremiumBonuses())
-                Console.WriteLine("Premium bonus " + bonus.bonusId + ": " + bonus.rewards[0].amount + " " + bonus.rewards[0].type);
+            BonusSetup.ProcessAndGetPremiumBonuses(); // a bonus granted prints itself
         Console.WriteLine("Rubies: " + Wealth.Get(WealthType.RUBIES));
         if (referrer == null)
             return;
         ReferralRequest.ReportRefererRequest(referrer);
-        // The stand-in prints the report when it comes: wait for it, so the output keeps its order.
-        for (int i = 0; lobby != null && lobby.Received.IsEmpty && i < 100; i++)
-            Thread.Sleep(50);
+        // The report is sent before play begins, and has arrived or failed before the start goes on or exits.
+        while (WWWRequest.Pending > 0)
+            Thread.Sleep(20);
     }
 }

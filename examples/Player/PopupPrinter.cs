@@ -35,26 +35,34 @@ public static partial class Printer
 
     /// <summary>
     /// Presses the shown button held in that public field of the newest open popup that has one. Failing
-    /// that, calls the popup's public method of that name, as a button wired to it in the prefab would.
+    /// that, calls the popup's public method of that name, as a button wired to it in the prefab would;
+    /// failing that, clicks the shown scene object of that name (a HUD or map button). The click comes in
+    /// the next frame, after its Starts, as a player's input does.
     /// </summary>
-    public static void Click(string field)
+    public static void Click(string name)
+    {
+        Action click = ClickTarget(name);
+        if (click == null)
+            Console.WriteLine("Nothing shown has a button or action " + name);
+        else
+            Engine.Frame(0.05f, click);
+    }
+
+    static Action ClickTarget(string name)
     {
         for (int i = IngamePopup.popups.Count - 1; i >= 0; i--)
         {
             IngamePopup popup = IngamePopup.popups[i];
-            FieldInfo f = popup.GetType().GetField(field);
+            FieldInfo f = popup.GetType().GetField(name);
             Component button = f == null ? null : f.GetValue(popup) as Component;
             if (button != null && button.gameObject.activeInHierarchy)
-            {
-                button.SendMessage("OnClick");
-                return;
-            }
-            if (popup.GetType().GetMethod(field, BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null) != null)
-            {
-                popup.SendMessage(field);
-                return;
-            }
+                return () => button.SendMessage("OnClick");
+            if (popup.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null) != null)
+                return () => popup.SendMessage(name);
         }
-        Console.WriteLine("No open popup has a button or action " + field);
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
+            if (t.name == name)
+                return () => t.SendMessage("OnClick");
+        return null;
     }
 }

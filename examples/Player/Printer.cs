@@ -1,6 +1,7 @@
 // The start's printer: the board, the HUD, the open popups and the sounds after each command (Debug lines
 // reach the console as they are written).
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -8,6 +9,22 @@ using UnityEngine;
 public static partial class Printer
 {
     static int soundsPrinted;
+    static List<string> texts = new List<string>();
+    static Dictionary<TextAnimation, string> textsShown = new Dictionary<TextAnimation, string>();
+
+    /// <summary>Notes each floating text (a big text or a score) that came on screen in the frame just run.</summary>
+    public static void WatchTexts()
+    {
+        Dictionary<TextAnimation, string> now = new Dictionary<TextAnimation, string>();
+        foreach (TextAnimation t in UnityEngine.Object.FindObjectsOfType(typeof(TextAnimation)))
+        {
+            string old;
+            if (!textsShown.TryGetValue(t, out old) || old != t.label.text)
+                texts.Add(t.label.text);
+            now[t] = t.label.text;
+        }
+        textsShown = now;
+    }
 
     public static void Print()
     {
@@ -33,7 +50,7 @@ public static partial class Printer
             if (The.section.gate.Count > 0)
                 Console.WriteLine(gates.ToString().TrimEnd(','));
             GameGuiJelly hud = GameGuiJelly.instance;
-            Console.WriteLine("Score " + hud.scoreLabel.text + "  Moves left " + Dash(hud.movesLabel.text) + "  Time left " + Dash(hud.timeLabel.text) + "  Target " + hud.targetLabel.text);
+            Console.WriteLine("Score " + hud.scoreLabel.text + "  Moves left " + Dash(hud.movesLabel.text) + "  Time left " + Dash(hud.timeLabel.text) + "  Target " + hud.targetLabel.text + "  [ExitButton]");
             StringBuilder boosters = new StringBuilder("Boosters:");
             foreach (BoosterButton b in UnityEngine.Object.FindObjectsOfType(typeof(BoosterButton)))
                 boosters.Append(" " + b.spell + " " + b.countLabel.text + (b.armed ? " armed" : "") + (b.progress.value > 0 ? " " + Mathf.RoundToInt(b.progress.value * 100) + "%" : "") + ",");
@@ -41,6 +58,9 @@ public static partial class Printer
         }
         PrintWorldMap();
         PrintPopups();
+        if (texts.Count > 0)
+            Console.WriteLine("Texts: " + string.Join(", ", texts));
+        texts.Clear();
         if (Engine.PlayedClips.Count > soundsPrinted)
             Console.WriteLine(string.Join(", ", Engine.PlayedClips.GetRange(soundsPrinted, Engine.PlayedClips.Count - soundsPrinted)));
         soundsPrinted = Engine.PlayedClips.Count;

@@ -8,6 +8,8 @@ using UnityEngine;
 public static class Program
 {
     const float FrameTime = 0.05f;
+    const string Usage = "usage: Player play LEVEL.json [--bot] | play --campaign N | edit [LEVEL.json]";
+    const string Commands = "commands: tap X Y, cast SPELL, click NAME, popup KIND, key KEYCODE [HELD...], wait SECONDS, quit";
 
     public static int Main(string[] args)
     {
@@ -15,10 +17,12 @@ public static class Program
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         if (args.Length == 0 || (args[0] != "play" && args[0] != "edit"))
         {
-            Console.WriteLine("usage: Player play LEVEL.json [--bot] | play --campaign N | edit [LEVEL.json]");
+            Console.WriteLine(Usage);
             return 2;
         }
 
+        // Unity keeps a player's preferences in the home's config folder between launches.
+        PlayerPrefs.UseFile(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "DefaultCompany", "Game", "prefs"));
         args = SceneBuilder.LaunchOptions(args);
         string level = null;
         int campaignLevel = -1;
@@ -27,7 +31,13 @@ public static class Program
             if (args[i] == "--bot")
                 GlobalSetup.bot = true;
             else if (args[i] == "--campaign" && i + 1 < args.Length)
-                campaignLevel = int.Parse(args[++i]);
+            {
+                if (!int.TryParse(args[++i], out campaignLevel))
+                {
+                    Console.WriteLine(Usage);
+                    return 2;
+                }
+            }
             else
                 level = args[i];
         }
@@ -45,7 +55,9 @@ public static class Program
             return 2;
         }
         SceneBuilder.Launch();
-        return PlayLoop();
+        int result = PlayLoop();
+        PlayerPrefs.Save(); // as Unity saves them when the player quits
+        return result;
     }
 
     /// <summary>Runs frames until the game settles, then prints; commands come one per line.</summary>
@@ -60,35 +72,20 @@ public static class Program
             if (words.Length == 0)
                 continue;
             Console.WriteLine("> " + line.Trim());
-            switch (words[0])
+            if (words[0] == "quit")
+                return 0;
+            try
             {
-                case "quit":
-                    return 0;
-                case "tap":
-                    SceneBuilder.Tap(int.Parse(words[1]), int.Parse(words[2]));
-                    Run(1f);
-                    break;
-                case "cast":
-                    The.gameLogic.CastBooster((SpellKind)Enum.Parse(typeof(SpellKind), words[1]));
-                    Run(1f);
-                    break;
-                case "click":
-                    Printer.Click(words[1]);
-                    Run(1f);
-                    break;
-                case "key":
-                    KeyCode[] held = new KeyCode[words.Length - 2];
-                    for (int i = 2; i < words.Length; i++)
-                        held[i - 2] = (KeyCode)Enum.Parse(typeof(KeyCode), words[i]);
-                    Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]), held);
-                    Run(1f);
-                    break;
-                case "wait":
-                    Run(float.Parse(words[1]));
-                    break;
-                default:
-                    Console.WriteLine("commands: tap X Y, cast SPELL, click FIELD, key KEYCODE [HELD...], wait SECONDS, quit");
+                if (!Command(words))
+                {
+                    Console.WriteLine(Commands);
                     continue;
+                }
+            }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+            {
+                Console.WriteLine(Commands);
+                continue;
             }
             Printer.Print();
         }
@@ -103,10 +100,55 @@ public static class Program
         return 0;
     }
 
+    /// <summary>Runs one command of the player; false for an unknown one. A word that isn't a number or name throws.</summary>
+    public static bool Command(string[] words)
+    {
+        if ((words[0] == "tap" || words[0] == "cast") && The.gameLogic == null)
+        {
+            Console.WriteLine("No level is played in this scene");
+            return true;
+        }
+        switch (words[0])
+        {
+            case "tap":
+                SceneBuilder.Tap(int.Parse(words[1]), int.Parse(words[2]));
+                Run(1f);
+                break;
+            case "cast":
+                The.gameLogic.CastBooster((SpellKind)Enum.Parse(typeof(SpellKind), words[1]));
+                Run(1f);
+                break;
+            case "click":
+                Printer.Click(words[1]);
+                Run(1f);
+                break;
+            case "popup":
+                IntegrationCallbacks.ShowPopup((PopupKind)Enum.Parse(typeof(PopupKind), words[1]), null);
+                Run(1f);
+                break;
+            case "key":
+                KeyCode[] held = new KeyCode[words.Length - 2];
+                for (int i = 2; i < words.Length; i++)
+                    held[i - 2] = (KeyCode)Enum.Parse(typeof(KeyCode), words[i]);
+                Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]), held);
+                Run(1f);
+                break;
+            case "wait":
+                Run(float.Parse(words[1]));
+                break;
+            default:
+                return false;
+        }
+        return true;
+    }
+
     /// <summary>Runs frames for that much game time, or until a scene request ends the run.</summary>
     public static void Run(float seconds)
     {
         for (float t = 0; t < seconds && !SceneBuilder.Ended; t += FrameTime)
+        {
             Engine.Frame(FrameTime);
+            Printer.WatchTexts();
+        }
     }
 }

@@ -135,6 +135,8 @@ public static partial class SceneBuilder
         }
         gui.starPrefab = Prefab("Star");
         WidgetTree(gui.gameObject, typeof(GameGuiJelly), 1);
+        // The HUD's exit button opens the quit dialog.
+        EventDelegate.Set(Child(gui.gameObject, "ExitButton").AddComponent<UIButton>().onClick, () => QuitMissionPopup.ShowPopup(The.level));
 
         GameObject prefabsObject = Child(scene, "GamePrefabs");
         AddGamePrefabs(prefabsObject);
@@ -213,10 +215,10 @@ public static partial class SceneBuilder
         Engine.Frame();
     }
 
-    /// <summary>True once the level is decided: it no longer plays and a popup waits, or its scene is gone.</summary>
+    /// <summary>True once the level is decided: its win or lose popup is open, or its scene is gone.</summary>
     public static bool LevelOver()
     {
-        return The.gameLogic == null || (The.gameLogic.gameStarted && !The.gameLogic.IsGamePlaying() && IngamePopup.PopupsShown());
+        return The.gameLogic == null || IngamePopup.popups.Exists(p => p is WinLevelPopup || p is LoseLevelPopup);
     }
 
     /// <summary>An inactive holder: its children are prefabs, active themselves but outside the scene.</summary>
@@ -236,6 +238,9 @@ public static partial class SceneBuilder
         return go;
     }
 
+    /// <summary>Popups whose code wires their own exits (LoseLevelPopup: play, map, and the cross that Escape presses); their prefabs have no plain close button.</summary>
+    static readonly Type[] ownExits = { typeof(LoseLevelPopup) };
+
     /// <summary>A prefab per popup class, with a child widget for each of its public widget fields.</summary>
     public static List<PrefabConfig> PopupPrefabs()
     {
@@ -252,7 +257,7 @@ public static partial class SceneBuilder
         Component c = go.GetComponent(type) ?? go.AddComponent(type);
         foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
-            if (f.GetValue(c) as UnityEngine.Object != null)
+            if (f.GetValue(c) as UnityEngine.Object != null || (f.Name == "CloseButton" && Array.IndexOf(ownExits, type) >= 0))
                 continue;
             if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
             {

@@ -44,8 +44,8 @@ namespace UnityEngine
 			public int frame;
 		}
 
-		/// <summary>One frame: time advances, then Starts, Updates, due Invokes, coroutines, delayed and end-of-frame destroys, and a requested scene load.</summary>
-		public static void Frame(float deltaTime = 0.05f)
+		/// <summary>One frame: time advances, then Starts, the host's input, Updates, due Invokes, coroutines, delayed and end-of-frame destroys, and a requested scene load.</summary>
+		public static void Frame(float deltaTime = 0.05f, Action input = null)
 		{
 			frameCount++;
 			clock += deltaTime;
@@ -71,6 +71,8 @@ namespace UnityEngine
 						CallMessage(mb, "Start");
 					}
 				}
+				if (input != null)
+					input();
 				foreach (MonoBehaviour mb in snapshot)
 				{
 					if (!mb.destroyed && mb.started && mb.enabled && mb.gameObjectValue.activeInHierarchy)

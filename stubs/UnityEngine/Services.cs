@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): time, random numbers, screen, keys, saved preferences, resources, application and logging.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -71,10 +73,11 @@ namespace UnityEngine
 		RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
 	}
 
-	/// <summary>Kept for the process; Save does nothing.</summary>
+	/// <summary>Kept for the process and, once the host names a file with UseFile, in that file between launches.</summary>
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+		static string file;
 
 		static T Get<T>(string key, T defaultValue)
 		{
@@ -89,7 +92,26 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static void DeleteAll() { values.Clear(); }
-		public static void Save() { }
+
+		/// <summary>Writes the values to the file, when there is one.</summary>
+		public static void Save()
+		{
+			if (file == null)
+				return;
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			File.WriteAllText(file, JsonSerializer.Serialize(values));
+		}
+
+		/// <summary>For the host: the values become those saved in the file (none when it is missing), and Save writes there. Null keeps them in memory only.</summary>
+		public static void UseFile(string path)
+		{
+			file = path;
+			values.Clear();
+			if (path == null || !File.Exists(path))
+				return;
+			foreach (KeyValuePair<string, JsonElement> v in JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(path)))
+				values[v.Key] = v.Value.ValueKind == JsonValueKind.Number ? v.Value.GetInt32() : (object)v.Value.GetString();
+		}
 	}
 
 	public static class Resources
