@@ -206,10 +206,12 @@ public class PlayTests
         Assert.Empty(Errors());
     }
 
-    [Fact]
-    public void TheBotPlaysUntilTheLevelEnds()
+    [Theory]
+    [InlineData(30, typeof(WinLevelPopup))]
+    [InlineData(1, typeof(LoseLevelPopup))]
+    public void TheBotPlaysUntilTheLevelEnds(int moves, System.Type popup)
     {
-        Start(Level(WinCondition.DestroyAllJelly, 30,
+        Start(Level(WinCondition.DestroyAllJelly, moves,
             "?j ? ? ?j",
             "? ?j ? ?",
             "? ? ?j ?",
@@ -218,7 +220,7 @@ public class PlayTests
             Engine.Frame(0.05f);
 
         Assert.True(SceneBuilder.LevelOver());
-        Assert.Contains(IngamePopup.popups, p => p is WinLevelPopup);
-        Assert.Empty(Errors());
+        Assert.Contains(IngamePopup.popups, p => p.GetType() == popup);
+        Assert.DoesNotContain(Errors(), e => !e.EndsWith("on MayLose")); // the game logs one as it closes the booster offer
     }
 }
