@@ -89,7 +89,7 @@ public abstract class CandyObject : MonoBehaviour
 			return false;
 		}
 
-		SetCell(Cell.down, null, false, true);
+		SetCell(Cell.down, SoundFxManager.instance.PlayCandyDropSound, false, true);
 		return true;
 	}
 
@@ -98,7 +98,7 @@ public abstract class CandyObject : MonoBehaviour
 		Cell target = GetDiagonalCell();
 		if (target != null)
 		{
-			SetCell(target, null, true, true);
+			SetCell(target, SoundFxManager.instance.PlayCandyDropSound, true, true);
 		}
 
 		return target != null;

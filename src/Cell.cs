@@ -120,7 +120,7 @@ public class Cell
 		if (go != null)
 		{
 			CandyObject newCandy = go.GetComponent<CandyObject>();
-			newCandy.SetCell(this, null, false, true);
+			newCandy.SetCell(this, spawnRow == null ? null : (System.Action)SoundFxManager.instance.PlayCandyDropSound, false, true);
 			if (config != null)
 			{
 				newCandy.Init(config);

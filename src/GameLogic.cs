@@ -719,13 +719,15 @@ public class GameLogic : GameLogicAbstract
 	}
 
 	/// <summary>
-	/// A section is a window into the level rows, shifted by offsetX and offsetY.
+	/// A section (the current one by default) is a window into the level rows, shifted by offsetX
+	/// and offsetY. A cell missing from its row, or null, is no cell, as '#' is.
 	/// </summary>
-	public CellConfig GetCellConfig(int column, int row)
+	public CellConfig GetCellConfig(int column, int row, Section section = null)
 	{
-		return The.section
-				.rows[row + The.section.offsetY]
-				.cells[column + The.section.offsetX];
+		section = section ?? The.section;
+		List<CellConfig> cells = section.rows[row + section.offsetY].cells;
+		CellConfig config = column + section.offsetX < cells.Count ? cells[column + section.offsetX] : null;
+		return config ?? new CellConfig { isAvalable = false };
 	}
 
 	/// <summary>
@@ -916,8 +918,8 @@ public class GameLogic : GameLogicAbstract
 
 		CheckBurn();
 
-		// IsReady is the value cached at the start of Update, so changes made by CheckBurn just
-		// above show up only next frame.
+		// Recomputed: CheckBurn just above and this frame's Fall may have changed the board.
+		CalculateIsReady();
 		if (!IsReady())
 		{
 			ResetHintTimer();
@@ -1286,7 +1288,7 @@ public class GameLogic : GameLogicAbstract
 					{
 						for (int row = 0; row < section.numberOfRows; row++)
 						{
-							CellConfig cellConfig = section.rows[row + section.offsetY].cells[column + section.offsetX];
+							CellConfig cellConfig = GetCellConfig(column, row, section);
 
 							if (cellConfig.Fit(itemCount))
 							{
@@ -1312,6 +1314,7 @@ public class GameLogic : GameLogicAbstract
 
 		// Every section change grants two extra moves.
 		MoveLimit += 2;
+		GameGuiJelly.instance.Sync();
 
 		// The exit side decides the entry side, and the board is shifted by the previous section's
 		// size plus 2. For example, leaving an 8-row section through Down shifts 10 rows down.

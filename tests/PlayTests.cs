@@ -97,6 +97,40 @@ public class PlayTests
     }
 
     [Fact]
+    public void CandiesDroppedInTheHintFrameStillCountAsMoves()
+    {
+        LevelConfig level = Level(WinCondition.DestroyAllJelly, 10,
+            "R R",
+            "Y Gj");
+        level.numberOfColours = 1;
+        GameLogic logic = Start(level);
+        The.progress.boosters[ScoresSetup.RefillSpell] = 0;
+        Run(0.1f);
+
+        SceneBuilder.Tap(0, 0);
+        Run(3);
+        Assert.DoesNotContain("Sound: Shuffle", Engine.PlayedClips);
+        Assert.Contains(logic.cells.Cast<Cell>(), c => c.candy.hinted);
+        Assert.Empty(Errors());
+    }
+
+    [Fact]
+    public void ACandyThatLandsAfterAFallPlaysTheDropSound()
+    {
+        Start(Level(WinCondition.DestroyAllJelly, 10,
+            "R G",
+            "Y Y",
+            "G Rj"));
+        Run(0.1f);
+
+        SceneBuilder.Tap(0, 1);
+        Assert.DoesNotContain("Sound: objectFall", Engine.PlayedClips);
+        Run(1);
+        Assert.Contains("Sound: objectFall", Engine.PlayedClips);
+        Assert.Empty(Errors());
+    }
+
+    [Fact]
     public void ClearingAllJellyWinsWithTheMovesBonus()
     {
         GameLogic logic = Start(Level(WinCondition.DestroyAllJelly, 5,

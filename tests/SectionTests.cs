@@ -59,6 +59,14 @@ public class SectionTests
         Assert.Empty(Errors());
     }
 
+    [Fact]
+    public void TheHudShowsTheMovesASectionChangeAddsAtOnce()
+    {
+        GameLogic logic = Start(TwoSections(WinCondition.DestroyAllJelly, new[] { "R # G", "Y V Y", "G B R" }, "R G Rj", "Y V Y"));
+        RunWhileInSection0(logic);
+        Assert.Equal("12", GameGuiJelly.instance.movesLabel.text);
+    }
+
     /// <summary>A target of 5 normal candies that only section 1's generator of 5 red ones can supply: a target of any colour counts them.</summary>
     [Theory]
     [InlineData(ColorKind.Random, true)]
@@ -75,6 +83,23 @@ public class SectionTests
         Assert.Equal(!reachable, IngamePopup.popups.Any(p => p is LiveLostPopup || p is LoseLevelPopup));
         Assert.Equal(reachable ? new string[0] : new[] { "Error: It is not possible reach target 5xNormal/Yellow2. Left only 0" }, Errors());
         Assert.Equal(reachable ? 12 : 10, (int)logic.MoveLimit);
+    }
+
+    /// <summary>A section widened past its rows (as the editor's column count does) and a null cell: both are no cells, as '#' is.</summary>
+    [Fact]
+    public void CellsMissingFromAWidenedSectionAreNoCells()
+    {
+        LevelConfig level = TwoSections(WinCondition.DestroyTargetItems, new[] { "R G Y", "Y V Y", "G B R" }, "R G Y", "Y V B");
+        level.TargetCandies.Add(new ItemCount { ItemKind = ItemKind.Normal, Count = 1 });
+        level.sections[1].numberOfColumns = 4;
+        level.sections[1].rows[1].cells[2] = null;
+        GameLogic logic = Start(level);
+        RunWhileInSection0(logic);
+        Run(1);
+
+        Assert.Empty(Errors());
+        Assert.Equal(1, logic.currentSectionIndex);
+        Assert.False(logic.GetCell(3, 0).cellConfig.isAvalable || logic.GetCell(2, 1).cellConfig.isAvalable);
     }
 
     [Fact]
