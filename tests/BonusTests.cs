@@ -53,6 +53,7 @@ public class BonusTests {
             Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Error:"));
         } finally {
             PlayerPrefs.UseFile(null);
+            System.IO.Directory.Delete(System.IO.Path.GetDirectoryName(file), true);
         }
     }
 
