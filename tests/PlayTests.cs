@@ -257,4 +257,30 @@ public class PlayTests
         Assert.Contains(IngamePopup.popups, p => p.GetType() == popup);
         Assert.DoesNotContain(Errors(), e => !e.EndsWith("on MayLose")); // the game logs one as it closes the booster offer
     }
+
+    [Fact]
+    public void ATypoInACommandPrintsTheCommandsAndPlayGoesOn()
+    {
+        GameLogic logic = Start(Level(WinCondition.DestroyAllJelly, 10,
+            "R R G Y",
+            "Y Rj G V",
+            "G V Y G",
+            "V G V Yj"));
+        System.IO.TextReader input = System.Console.In;
+        System.IO.TextWriter output = System.Console.Out;
+        System.IO.StringWriter printed = new System.IO.StringWriter();
+        System.Console.SetIn(new System.IO.StringReader("key\ntap 99999999999 1\ntap 0 0\nquit\n"));
+        System.Console.SetOut(printed);
+        try
+        {
+            PlayLoop();
+        }
+        finally
+        {
+            System.Console.SetIn(input);
+            System.Console.SetOut(output);
+        }
+        Assert.Equal(3, printed.ToString().Split("commands: tap X Y").Length);
+        Assert.Equal(1, logic.moves);
+    }
 }

@@ -54,6 +54,8 @@ public static class Program
             Console.WriteLine("no level: " + level);
             return 2;
         }
+        if (SceneBuilder.Ended) // a campaign level the campaign doesn't have: refused, no map to print
+            return 2;
         SceneBuilder.Launch();
         int result = PlayLoop();
         PlayerPrefs.Save(); // as Unity saves them when the player quits
@@ -61,7 +63,7 @@ public static class Program
     }
 
     /// <summary>Runs frames until the game settles, then prints; commands come one per line.</summary>
-    static int PlayLoop()
+    public static int PlayLoop()
     {
         Run(1f);
         Printer.Print();
@@ -82,7 +84,7 @@ public static class Program
                     continue;
                 }
             }
-            catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is OverflowException)
             {
                 Console.WriteLine(Commands);
                 continue;
