@@ -17,6 +17,11 @@ public abstract class CandyObject : MonoBehaviour
 	internal bool Ready = true;
 	internal bool hinted;
 	private bool burned;
+	private bool exploding;
+	/// <summary>
+	/// A key or harvest of the section's start board: collecting it counts down the gate locks.
+	/// </summary>
+	private bool locksGate;
 	private Action onArrived;
 	/// <summary>
 	/// The cage over the candy: it can't move or join a chain until a hit breaks the cage.
@@ -46,7 +51,7 @@ public abstract class CandyObject : MonoBehaviour
 	/// </summary>
 	public virtual bool IsLocked()
 	{
-		return burned;
+		return burned || exploding;
 	}
 
 	public virtual bool IsLockedSoft()
@@ -152,6 +157,8 @@ public abstract class CandyObject : MonoBehaviour
 		{
 			cage = NGUITools.AddChild(gameObject, GamePrefabs.instance.cage);
 		}
+
+		locksGate = kind == ItemKind.Key || kind == ItemKind.Harvest;
 	}
 
 	internal virtual bool CanJoinChain()
@@ -349,6 +356,80 @@ public abstract class CandyObject : MonoBehaviour
 		}
 
 		return true;
+	}
+
+	/// <summary>
+	/// A harvest, toy, animal or key resting on a collector cell or at the bottom of its column is
+	/// collected toward the targets.
+	/// </summary>
+	protected void CheckCollected()
+	{
+		if (The.gameLogic.gameStarted && Ready && !IsLocked() && cage == null && (Cell.down == null || Cell.cellConfig.collector))
+		{
+			The.gameLogic.OnHarvestCollected(this);
+			if (locksGate)
+			{
+				The.gameLogic.OnKeyCollected();
+			}
+
+			SoundUtils.PlaySound(GetSound());
+			Remove(GetScore(BurnKind.Direct, 1, 0, The.gameLogic.scoreMult));
+		}
+	}
+
+	/// <summary>
+	/// A bomb or a laser goes off on its own coroutine (a silent one without its sound): a bomb then hits
+	/// the eight cells around it, a laser every cell from it to the edge in its direction.
+	/// </summary>
+	protected void Explode(bool silent)
+	{
+		exploding = true;
+		The.gameLogic.CalculateIsReady();
+		if (!silent)
+		{
+			SoundUtils.PlaySound(GetSound());
+		}
+
+		StartCoroutine(ExplodeCoroutine());
+	}
+
+	private IEnumerator ExplodeCoroutine()
+	{
+		yield return new WaitForSeconds(0.2f);
+
+		Cell cell = Cell;
+		List<Cell> targets = new List<Cell>();
+		if (kind == ItemKind.Bomb)
+		{
+			foreach (GameLogic.XY d in GameLogic.Neighbours8)
+			{
+				targets.Add(The.gameLogic.GetCell(cell.column + d.x, cell.row + d.y));
+			}
+
+			The.gameLogic.OnNeighbourKilled8(cell.column, cell.row);
+		}
+		else
+		{
+			int dx = kind == ItemKind.LaserLeft ? -1 : kind == ItemKind.LaserRight ? 1 : 0;
+			int dy = kind == ItemKind.LaserUp ? -1 : kind == ItemKind.LaserDown ? 1 : 0;
+			for (int i = 1; i < The.gameLogic.MaxSize; i++)
+			{
+				targets.Add(The.gameLogic.GetCell(cell.column + dx * i, cell.row + dy * i));
+			}
+		}
+
+		Burn(GetScore(BurnKind.Splash, 1, 0, The.gameLogic.scoreMult));
+		foreach (Cell target in targets)
+		{
+			if (target != null && target.candy != null)
+			{
+				target.candy.Activate(1, BurnKind.Splash);
+			}
+			else if (target != null)
+			{
+				target.ClearContent();
+			}
+		}
 	}
 
 	/// <summary>

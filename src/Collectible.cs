@@ -1,31 +1,13 @@
 /// <summary>
-/// A harvest, toy, animal or key: it falls, doesn't join chains and takes no hit but on its cage.
-/// Resting on a collector cell or at the bottom of its column it is collected toward the targets;
-/// a key or harvest of the section's start board also counts down the gate locks.
+/// A toy, animal or key: it takes no colour, falls, doesn't join chains and takes no hit but on its
+/// cage. Resting on a collector cell or at the bottom of its column it is collected toward the targets;
+/// a key of the section's start board also counts down the gate locks.
 /// </summary>
-public class Collectible : BaseColorCandy
+public class Collectible : CandyObject
 {
-	private bool locksGate;
-
-	internal override void Init(CellConfig config)
-	{
-		base.Init(config);
-		locksGate = kind == ItemKind.Key || kind == ItemKind.Harvest;
-	}
-
 	public override void CheckBurn()
 	{
-		if (The.gameLogic.gameStarted && Ready && !IsLocked() && cage == null && (Cell.down == null || Cell.cellConfig.collector))
-		{
-			The.gameLogic.OnHarvestCollected(this);
-			if (locksGate)
-			{
-				The.gameLogic.OnKeyCollected();
-			}
-
-			SoundUtils.PlaySound(GetSound());
-			Remove(GetScore(BurnKind.Direct, 1, 0, The.gameLogic.scoreMult));
-		}
+		CheckCollected();
 	}
 
 	internal override bool Kill(int score)

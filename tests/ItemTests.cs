@@ -168,12 +168,12 @@ public class ItemTests
     [Fact]
     public void EachBoosterDoesWhatCastBoosterSays()
     {
-        GameLogic logic = Start(Level(WinCondition.DestroyAllJelly, 10,
+        GameLogic logic = Start(Put(Level(WinCondition.DestroyAllJelly, 10,
             "R G Y V R",
             "Y V R G Y",
             "G R V Y G",
             "V Y G R V",
-            "R G Y R Vj"));
+            "R G Y R Vj"), 4, 0, ItemKind.Toy));
         foreach (SpellKind spell in new[] { SpellKind.AddMoves, SpellKind.AddTime, SpellKind.TimeFreeze, SpellKind.QuadKiller, SpellKind.AirBalloon, SpellKind.CrossRocket, SpellKind.Shuffle })
             The.progress.boosters[spell] = 1;
         Run(0.1f);
@@ -198,6 +198,8 @@ public class ItemTests
         Run(3);
 
         logic.CastBooster(SpellKind.AirBalloon);
+        SceneBuilder.Tap(4, 0);
+        Assert.Equal(1, GlobalLogic.GetBoosterCount(SpellKind.AirBalloon)); // a toy has no colour: the balloon stays armed
         ColorKind color = Candy(0, 4).GetColor();
         SceneBuilder.Tap(0, 4);
         Assert.DoesNotContain(logic.GetVisibleCandies(), c => c.GetColor() == color);

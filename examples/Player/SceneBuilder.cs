@@ -71,8 +71,8 @@ public static partial class SceneBuilder
         { ItemKind.Creme, typeof(Blocker) }, { ItemKind.CremeDouble, typeof(Blocker) }, { ItemKind.Gold1Creme, typeof(Blocker) },
         { ItemKind.Gold2Creme, typeof(Blocker) }, { ItemKind.Gold3Creme, typeof(Blocker) }, { ItemKind.Gold1CremeDouble, typeof(Blocker) },
         { ItemKind.Gold2CremeDouble, typeof(Blocker) }, { ItemKind.Gold3CremeDouble, typeof(Blocker) },
-        { ItemKind.Harvest, typeof(Collectible) }, { ItemKind.Toy, typeof(Collectible) }, { ItemKind.Animal, typeof(Collectible) },
-        { ItemKind.Key, typeof(Collectible) }, { ItemKind.Bomb, typeof(Explosive) }, { ItemKind.LaserLeft, typeof(Explosive) },
+        { ItemKind.Harvest, typeof(Harvest) }, { ItemKind.Toy, typeof(Collectible) }, { ItemKind.Animal, typeof(Collectible) },
+        { ItemKind.Key, typeof(Collectible) }, { ItemKind.Bomb, typeof(Bomb) }, { ItemKind.LaserLeft, typeof(Explosive) },
         { ItemKind.LaserUp, typeof(Explosive) }, { ItemKind.LaserRight, typeof(Explosive) }, { ItemKind.LaserDown, typeof(Explosive) },
     };
 
