@@ -33,6 +33,11 @@ public abstract class CandyObject : MonoBehaviour
 	/// </summary>
 	private static readonly ItemKind[] unscored = { ItemKind.Obstacle, ItemKind.StaticObstacle, ItemKind.Lock, ItemKind.Key, ItemKind.Animal, ItemKind.LaserLeft, ItemKind.LaserUp, ItemKind.LaserRight, ItemKind.LaserDown };
 
+	/// <summary>
+	/// Kinds that a hit (a burn next to it, a blast, a beam, a booster) sets off instead of burning.
+	/// </summary>
+	private static readonly ItemKind[] explosive = { ItemKind.Bomb, ItemKind.LaserLeft, ItemKind.LaserUp, ItemKind.LaserRight, ItemKind.LaserDown };
+
 	public Cell Cell { get; protected set; }
 
 	public ItemKind GetKind() { return kind; }
@@ -167,11 +172,12 @@ public abstract class CandyObject : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Whether a burn next to it hits it (through GameLogic.ScheduleActivation): a caged candy's cage breaks.
+	/// Whether a burn next to it hits it (through GameLogic.ScheduleActivation): a caged candy's cage
+	/// breaks, a bomb or laser goes off.
 	/// </summary>
 	internal virtual bool IsHitByNeighbours()
 	{
-		return cage != null;
+		return cage != null || Array.IndexOf(explosive, kind) >= 0;
 	}
 
 	/// <summary>
@@ -189,15 +195,29 @@ public abstract class CandyObject : MonoBehaviour
 
 	public virtual bool CanExplode()
 	{
-		return false;
+		return Array.IndexOf(explosive, kind) >= 0 && !IsLocked();
 	}
 
 	/// <summary>
-	/// Detonates on a coroutine of its own (callers don't start one); only kinds that can explode.
+	/// Detonates on a coroutine of its own (callers don't start one), a silent one without its sound:
+	/// a bomb then hits the eight cells around it, a laser every cell from it to the edge in its
+	/// direction. Only kinds that can explode.
 	/// </summary>
 	public virtual void BurnCoroutine(bool silent)
 	{
-		throw new NotSupportedException(GetKind() + " does not explode");
+		if (Array.IndexOf(explosive, kind) < 0)
+		{
+			throw new NotSupportedException(GetKind() + " does not explode");
+		}
+
+		exploding = true;
+		The.gameLogic.CalculateIsReady();
+		if (!silent)
+		{
+			SoundUtils.PlaySound(GetSound());
+		}
+
+		StartCoroutine(ExplodeCoroutine());
 	}
 
 	/// <summary>
@@ -332,9 +352,21 @@ public abstract class CandyObject : MonoBehaviour
 
 	/// <summary>
 	/// A burn: the candy goes, its cells' content is cleared, and the burn hits the cells next to them.
+	/// A bomb or laser goes off instead.
 	/// </summary>
 	internal virtual bool Kill(int score)
 	{
+		if (Array.IndexOf(explosive, kind) >= 0)
+		{
+			if (!CanExplode())
+			{
+				return false;
+			}
+
+			BurnCoroutine(false);
+			return true;
+		}
+
 		List<Cell> cells = GetCells();
 		if (!Burn(score))
 		{
@@ -375,22 +407,6 @@ public abstract class CandyObject : MonoBehaviour
 			SoundUtils.PlaySound(GetSound());
 			Remove(GetScore(BurnKind.Direct, 1, 0, The.gameLogic.scoreMult));
 		}
-	}
-
-	/// <summary>
-	/// A bomb or a laser goes off on its own coroutine (a silent one without its sound): a bomb then hits
-	/// the eight cells around it, a laser every cell from it to the edge in its direction.
-	/// </summary>
-	protected void Explode(bool silent)
-	{
-		exploding = true;
-		The.gameLogic.CalculateIsReady();
-		if (!silent)
-		{
-			SoundUtils.PlaySound(GetSound());
-		}
-
-		StartCoroutine(ExplodeCoroutine());
 	}
 
 	private IEnumerator ExplodeCoroutine()
