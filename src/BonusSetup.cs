@@ -152,7 +152,7 @@ public class BonusSetup : BonusSetupAbstract {
 						}
 					} else if (nowDay - usedDay > 1) { // missed for some time
 						history.lastUsed = DateTime.UtcNow;
-						history.chainedUse++;
+						history.chainedUse = 0;
 					} else if (nowDay == usedDay) {
 						history.chainedUse++;
 					} else if (history.chainedUse == ((ChainedBonus)bonus).days) {

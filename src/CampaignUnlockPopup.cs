@@ -106,6 +106,12 @@ public class CampaignUnlockPopup : IngamePopup
             }
         }
     
+        if (levelRequirements.IsRuby())
+        {
+            rubyPanelName.text = string.Format(Localization.Get("rubyPanelName"), Wealth.Get(WealthType.RUBIES), levelRequirements.GetRuby());
+            rubyPanelDescr.text = string.Format(Localization.Get("rubyPanelDescr"), levelRequirements.GetRuby());
+        }
+
         if (levelRequirements.IsFriends())
         {
             friendsPanelName.text = string.Format(Localization.Get("friendsPanelName"), 
@@ -128,7 +134,7 @@ public class CampaignUnlockPopup : IngamePopup
             buyCampaignsDescr.text = string.Format(Localization.Get("buyCampaignsDescr"), RubySetup.CampaignUnlockerPrice + " [ruby]");
         }
         
-        if (unitTexture != null)
+        if (unitTexture != null && CampaignConfig.GetCampaign(campaign) != null)
         {
             MonsterKind unitMonsterKind = Races.RaceMonster(CampaignConfig.GetCampaign(campaign).Race);
             SetUnitTexture(unitTexture, unitMonsterKind);

@@ -15,7 +15,7 @@ public class CompletedGamePopup : IngamePopup
         }
         else
         {
-            ConfirmPopup.ShowPopup(Localization.Get("GameCompletedHeader") + "\n\n" + Localization.Get("GameCompletedDescr"));
+            ConfirmPopup.ShowPopup(Localization.Get("GameCompletedHeader") + "\n\n" + Localization.Get("GameCompletedDescr"), onClose);
         }
     }
 }

@@ -332,6 +332,7 @@ public class EditorGui
             {
                 items.Remove(ic);
                 save.Invoke();
+                GUILayout.EndHorizontal();
                 break;
             }
             IntField("Count", ref ic.Count, save);
@@ -370,6 +371,7 @@ public class EditorGui
             {
                 items.Remove(ic);
                 save.Invoke();
+                GUILayout.EndHorizontal();
                 break;
             }
             IntField("Count", ref ic.Count, save);
@@ -922,7 +924,7 @@ public class EditorGui
                     if (xOffsetX != column || yOffsetY != row)
                     {
                         CellConfig cell = GetCell(xOffsetX, yOffsetY);
-                        if (cell.startItem != ItemKind.None)
+                        if (cell != null && cell.startItem != ItemKind.None)
                         {
                             int width1, height1;
 							CandyHelper.GetCandyDimensions(cell.startItem, out width1, out height1);

@@ -1277,7 +1277,7 @@ public class GameLogic : GameLogicAbstract
 						if (iGeneratorConfig.ItemKind == itemCount.ItemKind)
 						{
 							if (itemCount.Color == iGeneratorConfig.ColorKind ||
-							    itemCount.Color == ColorKind.Random)
+							    itemCount.Color == ColorKind.Random || iGeneratorConfig.ColorKind == ColorKind.Random)
 							{
 								left += iGeneratorConfig.Count;
 							}
@@ -1672,6 +1672,7 @@ public class GameLogic : GameLogicAbstract
 				if (IsWin())
 				{
 					UnblockInput();
+					checkLoseStarted = false;
 					yield break;
 				}
 
@@ -2673,6 +2674,7 @@ public class GameLogic : GameLogicAbstract
 				{
 					int bestscore = int.MinValue;
 					int bestColumn = 0;
+					int bestRow = 0;
 					for (int x = 0; x < The.section.numberOfColumns; x++)
 					{
 						for (int y = 0; y < The.section.numberOfRows; y++)
@@ -2718,13 +2720,14 @@ public class GameLogic : GameLogicAbstract
 								bestscore = score;
 								best = candies;
 								bestColumn = x;
+								bestRow = y;
 							}
 						}
 					}
 
 					if (best != null)
 					{
-						BoosterCrossRocketCallback(GetCell(bestColumn,0));
+						BoosterCrossRocketCallback(GetCell(bestColumn, bestRow));
 						if (The.level.IsTimeLimit)
 						{
 							passedTime += 2;

@@ -245,7 +245,7 @@ public class GuiBase : MonoBehaviour {
   public static void ShowLifeAndVipPopup(Action onClose = null) {
     // Premium is checked first, then missing lives; a player with full lives is offered VIP.
     if (Wealth.IsPremiumAccount()) {
-      SmallItemPopup.ShowPopup("premiumaccount-icon", Localization.Get("AlreadyVip"), null);
+      SmallItemPopup.ShowPopup("premiumaccount-icon", Localization.Get("AlreadyVip"), onClose);
     } else if (Wealth.Get(WealthType.LIVES) < RubySetup.MaxLives) {
       if (GlobalSetup.IsVipEnabled() && LifeAndPremiumPopup.PopupExists()) {
         LifeAndPremiumPopup.ShowPopup(onClose);
@@ -542,8 +542,8 @@ public class GuiBase : MonoBehaviour {
           TweenAlpha tween = TweenAlpha.Begin(GuiPrefabs.smallProgressBar.gameObject, 0.3f, 1f);
           // Sampling at 0 makes the bar transparent before its first frame, so it fades from 0 to
           // 1 over 0.3 s.
-          tween.Sample(0f, false);
           tween.from = 0f;
+          tween.Sample(0f, false);
         }
         // Repeated calls reset the value to 0 even while the bar is shown.
         SetProgress(0f);

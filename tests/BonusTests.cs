@@ -71,16 +71,16 @@ public class BonusTests {
     }
 
     [Fact]
-    public void MissedDaysKeepTheChainGoingOneStepAhead() {
+    public void MissedDaysStartTheChainOver() {
         Fresh();
         Claim();
         DaysPass("chainedBonus", 1);
         Claim();
         DaysPass("chainedBonus", 3);
-        Assert.Equal(20, Claim());
+        Assert.Equal(5, Claim());
         DaysPass("chainedBonus", 1);
-        Assert.Equal(25, Claim());
-        Assert.Equal(5, BonusSetupAbstract.GetBonusHistory().GetHistory("chainedBonus").chainedUse);
+        Assert.Equal(10, Claim());
+        Assert.Equal(2, BonusSetupAbstract.GetBonusHistory().GetHistory("chainedBonus").chainedUse);
     }
 
     [Fact]

@@ -146,6 +146,28 @@ public class CampaignTests
     }
 
     [Fact]
+    public void TheUnlockPopupShowsTheRubiesAskedFor()
+    {
+        PlayerPrefs.DeleteAll();
+        First.levelRequirements = new LevelRequirementsAll { ruby = 50 };
+        try
+        {
+            SceneBuilder.StartWorldMap();
+            Engine.Frame();
+            Wealth.Add(WealthType.RUBIES, 9, TransactionType.Cheats);
+            MapButton(1).SendMessage("OnClick");
+            Engine.Frame();
+            CampaignUnlockPopup popup = (CampaignUnlockPopup)IngamePopup.popups.Single();
+            Assert.Equal(new[] { "Rubies 9/50", "Collect 50 rubies to unlock this campaign." }, new[] { popup.rubyPanelName.text, popup.rubyPanelDescr.text });
+            NoErrors();
+        }
+        finally
+        {
+            First.levelRequirements = new LevelRequirementsNone();
+        }
+    }
+
+    [Fact]
     public void TheUnlockPopupsStarsButtonPlaysTheFirstUnlockedLevelShortOfThreeStars()
     {
         PlayerPrefs.DeleteAll();

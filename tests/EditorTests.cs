@@ -71,6 +71,19 @@ public class EditorTests {
     }
 
     [Fact]
+    public void PaintsACellAfterOptionsWidenTheBoard() {
+        EditorHost.Open(System.IO.Path.Combine(AppContext.BaseDirectory, "levels", "score.json"));
+        pass = EditorHost.Pass();
+        Do("click " + Localization.Get("EditorOptions"));
+        Do("type " + Id("TextField", Localization.Get("EditorNumberOfColumns")) + " 7");
+        Do("click " + Localization.Get("EditorPalette"));
+        Brush(Art(ItemKind.Normal, ColorKind.Red1));
+        Do("cell 0 0");
+        Assert.Equal(ColorKind.Red1, Cell(0, 0).startColor);
+        NoErrors();
+    }
+
+    [Fact]
     public void RightClickTakesTheAlternateAction() {
         Open("Palette");
         Brush(Art(ItemKind.Harvest, ColorKind.Green0));

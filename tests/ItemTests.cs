@@ -129,6 +129,17 @@ public class ItemTests
         Assert.True((int)logic.score >= 300);
         Assert.Contains(IngamePopup.popups, p => p is WinLevelPopup);
         Assert.Empty(Errors());
+
+        // The last move's blast sets off a bomb beyond it, which reaches the target while the loss is checked.
+        level = Target(Level(WinCondition.DestroyTargetItems, 1,
+            "R R G V G",
+            "Y Y G Y V"), ItemKind.Bomb, 2);
+        Put(Put(level, 2, 0, ItemKind.Bomb, ColorKind.Blue5), 4, 0, ItemKind.Bomb, ColorKind.Blue5);
+        Start(level);
+        Run(0.1f);
+        SceneBuilder.Tap(0, 0);
+        Run(8);
+        Assert.Contains(IngamePopup.popups, p => p is WinLevelPopup);
     }
 
     [Fact]
