@@ -388,7 +388,8 @@ public class EditorGui
     }
     static void EditItemColor(Func<GameObject, Texture2D> getTexture2D, GamePrefabs prefabs, ItemKind kind, ref ColorKind color)
     {
-        // Kinds without colour skip the grid and keep their stored colour untouched.
+        // Kinds without colour skip the grid and take Random, the only colour that a target of
+        // theirs can match.
         if (CandyHelper.HasColor(kind))
         {
 			// These locals hide the static fields of the same names, which belong to EditItemKind;
@@ -445,6 +446,8 @@ public class EditorGui
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 		}
+		else
+			color = ColorKind.Random;
     }
 
 
@@ -1276,7 +1279,9 @@ public class EditorGui
                 {
                     case LevelEditorMode.Palette:
                         // Only a candy can cover other cells; the Jelly brush carries a CellKind.
-                        if (GUI.Button(rect, content) && (currentBrush != BrushKind.Candy || CheckItem(x, y, currentBrushCandy)))
+                        // A right click puts a normal candy back, so only a left click clears the
+                        // cells that the brush's item covers.
+                        if (GUI.Button(rect, content) && (currentBrush != BrushKind.Candy || CheckItem(x, y, Event.current.button == 0 ? currentBrushCandy : ItemKind.Normal)))
                         {
                             PainCell(x, y, cell, currentBrush, currentBrushCandy, currentBrushColor);
                             save();
@@ -1397,11 +1402,11 @@ public class EditorGui
     }
 
     /// <summary>
-    /// Appends to storage and grows the visible height by one.
+    /// Appends a row as long as the window and its offsetX, and grows the visible height by one.
     /// </summary>
     public static void AddRow()
     {
-        Row row = new Row(currentSection.rows.Count, currentSection.numberOfColumns);
+        Row row = new Row(currentSection.rows.Count, currentSection.numberOfColumns + currentSection.offsetX);
         currentSection.rows.Add(row);
         currentSection.numberOfRows++;
     }

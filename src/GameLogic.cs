@@ -1780,11 +1780,13 @@ public class GameLogic : GameLogicAbstract
 	/// <summary>
 	/// The Lock is held while the popup is open; both callbacks release it. A spell the player can
 	/// cast now is offered directly. Otherwise the buy popup runs, and the spell is cast afterwards
-	/// only if it became castable.
+	/// only if it became castable. An armed touch booster is disarmed first, since CastBooster
+	/// ignores every cast while one is armed.
 	/// </summary>
 	private void MayLose(SpellKind spell, Action onNotBuyBooster, Action onBuyBooster)
 	{
 		this.Lock();
+		UnCastBooster();
 
 		Action onFinishUse = () =>
 				{
@@ -2623,8 +2625,8 @@ public class GameLogic : GameLogicAbstract
 			{
 			case SpellKind.AirBalloon:
 				{
-					// Picks the colour with the highest total estimated score among visible colour
-					// candies. The cell kept is the last matching one found.
+					// Picks the colour with the highest total estimated score among the colours of
+					// visible candies. The cell kept is the last matching one found.
 					int bestscore = int.MinValue;
 					Cell bestCell = null;
 					for (int color = 1; color <= GetNumberOfColors(); color++)
@@ -2652,7 +2654,7 @@ public class GameLogic : GameLogicAbstract
 							}
 						}
 
-						if (score > bestscore)
+						if (newBestCell != null && score > bestscore)
 						{
 							bestscore = score;
 							bestCell = newBestCell;

@@ -84,6 +84,18 @@ public class EditorTests {
     }
 
     [Fact]
+    public void ATargetTurnedToAKindWithoutColourDropsItsColour() {
+        EditorHost.Open(System.IO.Path.Combine(AppContext.BaseDirectory, "levels", "kinds.json"));
+        pass = EditorHost.Pass();
+        Do("click " + Localization.Get("EditorOptions"));
+        Do("select #" + pass.First(c => c.Kind == "SelectionGrid" && c.Items.Contains("HarvestRed1")).Order + " 2");
+        Do("select #" + pass.First(c => c.Kind == "SelectionGrid" && c.Items.Contains("ToyRandom")).Order + " 4");
+        ItemCount target = EditorHost.Level.TargetCandies[0];
+        Assert.Equal(new object[] { ItemKind.Toy, ColorKind.Random }, new object[] { target.ItemKind, target.Color }); // a toy target of a colour is never met
+        NoErrors();
+    }
+
+    [Fact]
     public void RightClickTakesTheAlternateAction() {
         Open("Palette");
         Brush(Art(ItemKind.Harvest, ColorKind.Green0));
@@ -104,12 +116,17 @@ public class EditorTests {
         Do("cell 5 0 right");
         Assert.Empty(EditorHost.Level.sections[0].gate);
 
+        // A right click with a quad brush puts back one normal candy and leaves the cells a quad would cover.
+        Brush(Art(ItemKind.Quad, ColorKind.Red1));
+        Do("cell 6 6 right");
+        Assert.Equal(new[] { ItemKind.Normal, ItemKind.Normal }, new[] { Cell(6, 6).startItem, Cell(7, 7).startItem });
+
         // Lives: left adds one, other buttons take one away but never below 0.
         Do("click " + Localization.Get("EditorLives"));
         foreach (string c in new[] { "cell 4 4", "cell 4 4", "cell 4 4 right", "cell 5 5 right" })
             Do(c);
         Assert.Equal(new[] { 1, 0 }, new[] { Cell(4, 4).lives, Cell(5, 5).lives });
-        Assert.Equal(11, EditorHost.Saves);
+        Assert.Equal(12, EditorHost.Saves);
         NoErrors();
     }
 
@@ -135,13 +152,15 @@ public class EditorTests {
         Do("cell 0 0");
         Do("click " + Localization.Get("EditorShift"));
         Do("click ←");
+        Do("click Row+");
+        Assert.NotNull(Cell(8, 9)); // the new row fills the shifted window
         Do("click ↓");
         Assert.DoesNotContain(ColorKind.Yellow2, Enumerable.Range(0, 81).Select(i => Cell(i % 9, i / 9).startColor));
         Do("click →");
         Assert.Equal(ColorKind.Yellow2, Cell(0, 1).startColor);
         Do("click ↑");
         Assert.Equal(ColorKind.Yellow2, Cell(0, 0).startColor);
-        Assert.Equal(5, EditorHost.Saves);
+        Assert.Equal(6, EditorHost.Saves);
         NoErrors();
     }
 

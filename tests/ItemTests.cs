@@ -232,9 +232,10 @@ public class ItemTests
     }
 
     [Theory]
-    [InlineData(1, 0)]
-    [InlineData(0, 15)]
-    public void NearALossTheBoosterIsOfferedOwnedOrForRubies(int owned, int rubies)
+    [InlineData(1, 0, false)]
+    [InlineData(0, 15, false)]
+    [InlineData(1, 0, true)]
+    public void NearALossTheBoosterIsOfferedOwnedOrForRubies(int owned, int rubies, bool rocketArmed)
     {
         GameLogic logic = Start(Level(WinCondition.DestroyAllJelly, 1,
             "R R G",
@@ -244,6 +245,8 @@ public class ItemTests
         Wealth.Add(WealthType.RUBIES, rubies - Wealth.Get(WealthType.RUBIES), TransactionType.Cheats);
         Run(0.1f);
         SceneBuilder.Tap(0, 0);
+        if (rocketArmed)
+            logic.CastBooster(SpellKind.CrossRocket); // armed while the lose check waits
         Run(3);
         Assert.IsType(owned > 0 ? typeof(SpellPopup) : typeof(BuySpellPopup), IngamePopup.popups.Single());
 
@@ -293,5 +296,13 @@ public class ItemTests
 
         Assert.Contains(IngamePopup.popups, p => p is WinLevelPopup || p is LoseLevelPopup);
         Assert.DoesNotContain(Errors(), e => !e.Contains("onFinishUse"));
+
+        // With no green on the board, the balloon goes to a colour that is there.
+        LevelConfig noGreen = Level(WinCondition.Scores, 5, "R R Y", "Y V R", "V Y B");
+        noGreen.TargetScore = 1000;
+        Start(noGreen, true);
+        for (int i = 0; i < 100; i++)
+            Engine.Frame(0.05f);
+        Assert.Equal(0, GlobalLogic.GetBoosterCount(ScoresSetup.RefillSpell));
     }
 }
